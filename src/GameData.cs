@@ -18,9 +18,9 @@ public class GameData : MonoBehaviour {
 	/// Key tables are filled in by init. Using a reader or setter on an index before init passes a
 	/// null key to PlayerPrefs.
 	/// </summary>
-	private static string[,] LEVEL_SCORE_AND_NAME = new string[GlobalData.levelNumber, GlobalData.levelRecordNum];
-	private static string[] LEVEL_RANK = new string[GlobalData.levelNumber];
-	private static string[] IS_LEVEL_UNLOCK = new string[GlobalData.levelNumber];
+	private static string[,] LEVEL_SCORE_AND_NAME = new string[LevelData.levelTotalCount, GlobalData.levelRecordNum];
+	private static string[] LEVEL_RANK = new string[LevelData.levelTotalCount];
+	private static string[] IS_LEVEL_UNLOCK = new string[LevelData.levelTotalCount];
 	private static string GAME_LENGTH = "gamelength";
 	private static string COMPLETE_RACE_NUM = "completeraceNum";
 	private static string RACE_GET_MONEY = "raceGetmoney";
@@ -28,19 +28,19 @@ public class GameData : MonoBehaviour {
 	private static string BUY_MOTO_COLOR_NUM = "buycolornum";
 	private static string UPGRADE_NUM = "upgradenum";
 	private static string BEST_SPEED = "bestspeed";
-	private static string[] IS_MOTO_UPGRADE = new string[GlobalData.motoNum];
-	private static string[] START_UPGRADE_TIME = new string[GlobalData.motoNum];
-	private static string[] IS_MOTO_BUY = new string[GlobalData.motoNum];
+	private static string[] IS_MOTO_UPGRADE = new string[GlobalData.playerMotoNum];
+	private static string[] START_UPGRADE_TIME = new string[GlobalData.playerMotoNum];
+	private static string[] IS_MOTO_BUY = new string[GlobalData.playerMotoNum];
 	/// <summary>
 	/// Colour entries number motoNum - 5, so valid colour IDs run from 0 to motoNum - 6.
 	/// </summary>
-	private static string[] IS_MOTO_COLOR_BUY = new string[GlobalData.motoNum - 5];
+	private static string[] IS_MOTO_COLOR_BUY = new string[GlobalData.playerMotoNum - 5];
 	private static string CURRENT_PLAYERMOTO = "currentPlayerMoto";
-	private static string[] MOTO_COLOR_INDEX = new string[GlobalData.motoNum];
+	private static string[] MOTO_COLOR_INDEX = new string[GlobalData.playerMotoNum];
 	private static string[] HAS_PASS_TUTORIAL = new string[8];
 	private static string START_REWARD_TIME = "startrewardtime";
 	private static string HAS_GET_TODAY_BONUS = "hasgetbonus";
-	private static string[] MOTO_LEVEL = new string[GlobalData.motoNum];
+	private static string[] MOTO_LEVEL = new string[GlobalData.playerMotoNum];
 	private static string GOLD_CUP_NUM = "goldCupnum";
 	private static string SILVER_CUP_NUM = "silverCupNum";
 	private static string BRONZE_CUP_NUM = "bronzeCupNum";
@@ -93,13 +93,13 @@ public class GameData : MonoBehaviour {
 	/// <summary>
 	/// Stored as 1 or 0. readIsLevelUnlock treats any value other than 1 as locked.
 	/// </summary>
-	public static int[] levelUnlockSwitch = new int[GlobalData.levelNumber];
-	public static bool[] isLevelUnlock = new bool[GlobalData.levelNumber];
-	public static int[] levelRank = new int[GlobalData.levelNumber];
+	public static int[] levelUnlockSwitch = new int[LevelData.levelTotalCount];
+	public static bool[] isLevelUnlock = new bool[LevelData.levelTotalCount];
+	public static int[] levelRank = new int[LevelData.levelTotalCount];
 	/// <summary>
 	/// Each entry is a comma-separated string. The read default is "d,N/A,N/A".
 	/// </summary>
-	public static string[,] levelTop3ScoreAndName = new string[GlobalData.levelNumber, GlobalData.levelRecordNum]; //3table: 时间/string+名字
+	public static string[,] levelTop3ScoreAndName = new string[LevelData.levelTotalCount, GlobalData.levelRecordNum]; //3table: 时间/string+名字
 
 	public static int currentMoney = 0;
 	public static int currentGold = 0;
@@ -110,29 +110,29 @@ public class GameData : MonoBehaviour {
 
 	public static int currentPlayerMoto = 0;
 
-	public static bool[] isMotoBuy = new bool[GlobalData.motoNum];
-	private static int[] motoBuySwitch = new int[GlobalData.motoNum];
+	public static bool[] isMotoBuy = new bool[GlobalData.playerMotoNum];
+	private static int[] motoBuySwitch = new int[GlobalData.playerMotoNum];
 
-	public static bool[] isMotoColorBuy = new bool[GlobalData.motoNum - 5]; 
-	private static int[] motoColorBuySwitch = new int[GlobalData.motoNum - 5];
+	public static bool[] isMotoColorBuy = new bool[GlobalData.playerMotoNum - 5]; 
+	private static int[] motoColorBuySwitch = new int[GlobalData.playerMotoNum - 5];
 
 	public static int hasMotoNum = 1;
 	public static int buyColorNum = 0;
 	public static int upgradeNum = 0;
 	public static int bestSpeed = 0;
 
-	public static bool[] isMotoUpgrade = new bool[GlobalData.motoNum]; 
-	private static int[] motoUpgradeSwitch = new int[GlobalData.motoNum];
+	public static bool[] isMotoUpgrade = new bool[GlobalData.playerMotoNum]; 
+	private static int[] motoUpgradeSwitch = new int[GlobalData.playerMotoNum];
 
-	public static long[] startUpgradeTime  = new long[GlobalData.motoNum];
+	public static long[] startUpgradeTime  = new long[GlobalData.playerMotoNum];
 
-	public static int[] motoColorIndex = new int[GlobalData.motoNum];
+	public static int[] motoColorIndex = new int[GlobalData.playerMotoNum];
 
 	public static bool[] hasPassTutorial = new bool[8];//data for tutorial
 	private static int[] hasPassTutorialSwitch = new int[8];//data for tutorial
 
 	public static long startRewardTime = 0L;
-	public static int[] motoLevel = new int[GlobalData.motoNum];
+	public static int[] motoLevel = new int[GlobalData.playerMotoNum];
 
 	public static int goldCupNum = 0;
 	public static int silverCupNum = 0;
@@ -148,7 +148,7 @@ public class GameData : MonoBehaviour {
 	/// Each reader indexes its key array, so the arrays must be filled before any read.
 	/// </summary>
 	public static void init() {
-		for(int i = 0; i < GlobalData.motoNum; i++){
+		for(int i = 0; i < GlobalData.playerMotoNum; i++){
 			IS_MOTO_UPGRADE[i] = "ismoto" + i + "upgrade"; 
 			isMotoUpgrade[i] = false; 
 			START_UPGRADE_TIME[i] = "moto" + i + "startUpgradeTime"; 
@@ -157,7 +157,7 @@ public class GameData : MonoBehaviour {
 			MOTO_COLOR_INDEX[i] = "motocolorindex" + i;
 			motoColorIndex[i] = GlobalData.motoDefaultColorIndex[i];
 		}
-		for(int i = 0; i < GlobalData.motoNum - 5;i++){
+		for(int i = 0; i < GlobalData.playerMotoNum - 5;i++){
 			IS_MOTO_COLOR_BUY[i] = "ismoto" + i + "colorbuy";
 			motoColorBuySwitch[i] = 0;
 			isMotoColorBuy[i] = false;
@@ -169,7 +169,7 @@ public class GameData : MonoBehaviour {
 			// the colour key loop has to run first.
 			setIsMotoColorBuy(GlobalData.motoDefaultColorIndex[i], true);
 		}
-		for(int i = 0; i < GlobalData.levelNumber; i++){
+		for(int i = 0; i < LevelData.levelTotalCount; i++){
 			// Rank keys are 1-based and every other per-level key is 0-based. Both are stored
 			// keys, so renaming either drops saved data.
 			LEVEL_RANK[i] = "levelrank" + (i+1);
@@ -183,7 +183,7 @@ public class GameData : MonoBehaviour {
 			hasPassTutorialSwitch[i] = 0; // change 0 to off tutorial
 			hasPassTutorial[i] = false; 
 		}
-		for(int i = 0; i < GlobalData.levelNumber; i++){
+		for(int i = 0; i < LevelData.levelTotalCount; i++){
 			// Level readers take 1-based IDs, so i + 1 is passed.
 			readLevelRank(i + 1);
 			readIsLevelUnlock(i + 1);
@@ -194,7 +194,7 @@ public class GameData : MonoBehaviour {
 			}
 		}
 
-		for(int i = 0; i < GlobalData.motoNum; i++){
+		for(int i = 0; i < GlobalData.playerMotoNum; i++){
 			readIsMotoUpgrade(i);
 			readStartUpgradeTime(i);
 			readIsMotoBuy(i);
@@ -328,14 +328,14 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static int readLevelRank(int levelID){
-		if(levelID < 1 || levelID > GlobalData.levelNumber)
+		if(levelID < 1 || levelID > LevelData.levelTotalCount)
 			return 7;
 		levelRank [levelID - 1] = PlayerPrefs.GetInt (LEVEL_RANK [levelID - 1], 7);
 		return levelRank [levelID - 1];
 	}
 
 	public static string readLevelTopNameAndScore(int levelID, int rankID){
-		if(levelID < 1 || levelID > GlobalData.levelNumber)
+		if(levelID < 1 || levelID > LevelData.levelTotalCount)
 			return null;
 		if(rankID < 1 || rankID > GlobalData.levelRecordNum)
 			return null;
@@ -344,7 +344,7 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static bool readIsLevelUnlock(int levelID){
-		if(levelID < 1 || levelID > GlobalData.levelNumber)
+		if(levelID < 1 || levelID > LevelData.levelTotalCount)
 			return false;
 		// Level 1 counts as unlocked on a fresh install and the others as locked.
 		levelUnlockSwitch[levelID - 1] = PlayerPrefs.GetInt (IS_LEVEL_UNLOCK [levelID - 1], levelID == 1 ? 1 : 0);
@@ -385,7 +385,7 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static bool readIsMotoUpgrade(int motoID){
-		if(motoID < 0 || motoID >= GlobalData.motoNum)
+		if(motoID < 0 || motoID >= GlobalData.playerMotoNum)
 			return false;
 		motoUpgradeSwitch [motoID] = PlayerPrefs.GetInt (IS_MOTO_UPGRADE [motoID], 0);
 		if (motoUpgradeSwitch [motoID] == 1) 
@@ -413,7 +413,7 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static bool readIsMotoColorBuy(int colorID){
-		if(colorID < 0 || colorID >= GlobalData.motoNum - 5)
+		if(colorID < 0 || colorID >= GlobalData.playerMotoNum - 5)
 			return false;
 		motoColorBuySwitch [colorID] = PlayerPrefs.GetInt (IS_MOTO_COLOR_BUY [colorID], 0);
 		if (motoColorBuySwitch [colorID] == 1) 
@@ -424,7 +424,7 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static int readMotoColorIndex(int motoID){
-		if(motoID < 0 || motoID >= GlobalData.motoNum){
+		if(motoID < 0 || motoID >= GlobalData.playerMotoNum){
 			return 0;
 		}
 		motoColorIndex [motoID] = PlayerPrefs.GetInt (MOTO_COLOR_INDEX [motoID], GlobalData.motoDefaultColorIndex [motoID]);
@@ -623,7 +623,7 @@ public class GameData : MonoBehaviour {
 		PlayerPrefs.SetInt(CURRENT_TRACK, currentTrack);
 	}
 	public static void setCurrentPlayerMotoID(int id) {
-		if(id < 0 || id >= GlobalData.motoNum) {
+		if(id < 0 || id >= GlobalData.playerMotoNum) {
 			return;
 		}
 		currentPlayerMoto = id;
@@ -631,13 +631,13 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static void setLevelRank(int levelID, int rank){
-		if(levelID < 1 || levelID > GlobalData.levelNumber)
+		if(levelID < 1 || levelID > LevelData.levelTotalCount)
 			return;
 		levelRank [levelID - 1] = rank;
 		PlayerPrefs.SetInt (LEVEL_RANK [levelID - 1], levelRank [levelID - 1]);
 	}
 	public static void setLevelTopNameAndScore(int levelID, int rankID, string temp){
-		if(levelID < 1 || levelID > GlobalData.levelNumber)
+		if(levelID < 1 || levelID > LevelData.levelTotalCount)
 			return;
 		if(rankID < 1 || rankID > GlobalData.levelRecordNum)
 			return;
@@ -645,7 +645,7 @@ public class GameData : MonoBehaviour {
 		PlayerPrefs.SetString (LEVEL_SCORE_AND_NAME[levelID - 1, rankID - 1], levelTop3ScoreAndName[levelID - 1,rankID - 1]);
 	}
 	public static void setIsLevelUnlock(int levelID, bool temp){
-		if(levelID < 1 || levelID > GlobalData.levelNumber)
+		if(levelID < 1 || levelID > LevelData.levelTotalCount)
 			return;
 		isLevelUnlock [levelID - 1] = temp;
 		PlayerPrefs.SetInt (IS_LEVEL_UNLOCK [levelID - 1], temp ? 1 : 0);
@@ -657,13 +657,13 @@ public class GameData : MonoBehaviour {
 	/// locked and level 2 is unlocked, it returns -1. Example: unlock flags T,T,F,... give 1.
 	/// </summary>
 	public static int getUnlockLevel(){
-		for(int i = 0; i < GlobalData.levelNumber - 1; i++){
+		for(int i = 0; i < LevelData.levelTotalCount - 1; i++){
 			if(isLevelUnlock [i] && !isLevelUnlock [i + 1])
 				return i;
 			// This check sits inside the loop, so when the last level is unlocked it wins over the
 			// gap check from the second pass on.
-			if(isLevelUnlock [GlobalData.levelNumber - 1])
-				return GlobalData.levelNumber - 1;
+			if(isLevelUnlock [LevelData.levelTotalCount - 1])
+				return LevelData.levelTotalCount - 1;
 		}
 		return -1;
 	}
@@ -698,7 +698,7 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static void setIsMotoUpgrade(int motoID, bool temp){
-		if (motoID < 0 || motoID >= GlobalData.motoNum)
+		if (motoID < 0 || motoID >= GlobalData.playerMotoNum)
 			return;
 		isMotoUpgrade [motoID] = temp;
 		PlayerPrefs.SetInt (IS_MOTO_UPGRADE [motoID], isMotoUpgrade [motoID] ? 1 : 0);
@@ -715,7 +715,7 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static void setIsMotoColorBuy(int colorID, bool temp){
-		if(colorID < 0 || colorID >= GlobalData.motoNum - 5)
+		if(colorID < 0 || colorID >= GlobalData.playerMotoNum - 5)
 			return;
 		isMotoColorBuy [colorID] = temp;
 		PlayerPrefs.SetInt (IS_MOTO_COLOR_BUY [colorID], isMotoColorBuy [colorID] ? 1 : 0);
@@ -723,7 +723,7 @@ public class GameData : MonoBehaviour {
 
 	public static void setMotoColorIndex(int motoID, int colorID){
 		// The colour ID must be below motoNum - 5, the same range as the colour ownership arrays.
-		if(motoID < 0 || motoID >= GlobalData.motoNum || colorID < 0 || colorID >= GlobalData.motoNum - 5){
+		if(motoID < 0 || motoID >= GlobalData.playerMotoNum || colorID < 0 || colorID >= GlobalData.playerMotoNum - 5){
 			return;
 		}
 		motoColorIndex[motoID] = colorID;
@@ -892,20 +892,20 @@ public class GameData : MonoBehaviour {
 		setRewardVideoCount(rewardVideoCount);
 		// These loops call setters directly, so the key arrays must already have been filled by
 		// init.
-		for(int i = 0; i < GlobalData.motoNum; i++){
+		for(int i = 0; i < GlobalData.playerMotoNum; i++){
 			setIsMotoUpgrade(i, isMotoUpgrade[i]);
 			setStartUpgradeTime(i, startUpgradeTime[i]);
 			setMotoLevel(i, motoLevel[i]);
 			setIsMotoBuy(i, isMotoBuy[i]);
 			setMotoColorIndex (i, motoColorIndex[i]);
 		}
-		for (int i = 0; i < GlobalData.motoNum - 5; i++) {
+		for (int i = 0; i < GlobalData.playerMotoNum - 5; i++) {
 			setIsMotoColorBuy (i, isMotoColorBuy [i]);
 		}
 		for(int i = 0; i < 8; i++){
 			setHasPassTutorial (i, hasPassTutorial [i]);
 		}
-		for(int i = 0; i < GlobalData.levelNumber; i++){
+		for(int i = 0; i < LevelData.levelTotalCount; i++){
 			setLevelRank(i + 1, levelRank[i]);
 			setIsLevelUnlock(i + 1, isLevelUnlock[i]);
 		}

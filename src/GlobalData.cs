@@ -21,6 +21,7 @@ public enum GameState{
 public enum RaceType{
 	Normal,
 	Boss,
+	Quick,
 }
 
 public enum PlayMethod{
@@ -51,6 +52,7 @@ public class GlobalData : MonoBehaviour {
 	public const int MIN_LAPS = 1;
 	public const int playerMotoNum = 10;						//玩家可选摩托车数量
 	public const int motoColorNum = 5;							//可配色摩托车的车色数
+	public const int levelRecordNum = 3;
 	/// <summary>
 	/// Loading and MotoCollider hardcode 4 checkpoints as well, so change them together.
 	/// </summary>

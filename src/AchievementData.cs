@@ -1,0 +1,61 @@
+/// <summary>
+/// Eight achievements, each a ladder of targets on one saved GameData counter. A rung below
+/// GameData.nextAchievementGetIndex has already been taken.
+/// </summary>
+public class AchievementData {
+	public const int achievementNum = 8;
+	public static string[] names;
+	public static int[][] targets;
+	public static int[][] rewards;		//每级奖励的金钱
+
+	public static void init(){
+		names = new string[]{"Racer", "Earner", "Collector", "Painter", "Mechanic", "Speedster", "Champion", "Veteran"};
+		targets = new int[][]{
+			new int[]{10, 50, 100, 300},			//races completed
+			new int[]{10000, 50000, 200000, 500000},	//money won
+			new int[]{2, 4, 7, 10},					//bikes owned
+			new int[]{1, 3, 5},						//colours bought
+			new int[]{5, 20, 40},					//upgrades
+			new int[]{150, 200, 250},				//best speed km/h
+			new int[]{5, 20, 40},					//gold cups
+			new int[]{30, 120, 600, 1200}			//minutes played
+		};
+		rewards = new int[achievementNum][];
+		for(int i = 0; i < achievementNum; i++){
+			rewards[i] = new int[targets[i].Length];
+			for(int j = 0; j < targets[i].Length; j++){
+				rewards[i][j] = 1000 * (j + 1);
+			}
+		}
+	}
+
+	//该成就对应的存档计数
+	public static int getCount(int id){
+		switch(id){
+		case 0: return GameData.completeRaceNum;
+		case 1: return GameData.raceGetMoney;
+		case 2: return GameData.hasMotoNum;
+		case 3: return GameData.buyColorNum;
+		case 4: return GameData.upgradeNum;
+		case 5: return GameData.bestSpeed;
+		case 6: return GameData.goldCupNum;
+		default: return GameData.gameLength;
+		}
+	}
+
+	//每个成就可领取的最高一级，没有则为-1
+	public static void getAchievementData(){
+		for(int i = 0; i < achievementNum; i++){
+			int rung = -1;
+			for(int j = 0; j < targets[i].Length; j++){
+				if(getCount(i) >= targets[i][j]){
+					rung = j;
+				}
+			}
+			if(rung < GameData.nextAchievementGetIndex[i]){
+				rung = -1;
+			}
+			GameData.setCanGetAchievementIndex(i, rung);
+		}
+	}
+}

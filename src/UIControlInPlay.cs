@@ -1,0 +1,139 @@
+using UnityEngine;
+
+/// <summary>
+/// Switches the race's screens (play, pause, complete) and settles the race on the complete
+/// screen: result, reward, unlock and the saved records.
+/// </summary>
+public class UIControlInPlay : MonoBehaviour {
+	public static UIControlInPlay instance;
+	
+	public GameObject uiPlay;
+	public GameObject pausePanel;
+	public GameObject completePanel;
+	
+	public UILabel lbResult;
+	public UILabel lbReward;
+	public UILabel lbMoney;
+	public UILabel lbUnlock;
+	
+	// The player's top speed in this race, for the best speed record.
+	private float topSpeed;
+	
+	void Awake(){
+		instance = this;
+		completePanel.SetActiveRecursively(false);
+		pausePanel.SetActiveRecursively(false);
+	}
+	
+	void OnDestroy(){
+		instance = null;
+	}
+	
+	public void reset(){
+		topSpeed = 0;
+		completePanel.SetActiveRecursively(false);
+		hidePause();
+		uiPlay.SetActiveRecursively(true);
+		UIPlay.instance.init();
+	}
+	
+	public void showUIPlay(){
+		uiPlay.active = true;
+		hidePause();
+	}
+	
+	public void showPause(){
+		pausePanel.SetActiveRecursively(true);
+		UIPause.instance = pausePanel.GetComponent<UIPause>();
+	}
+	
+	void hidePause(){
+		pausePanel.SetActiveRecursively(false);
+		UIPause.instance = null;
+	}
+	
+	public void showComplete(){
+		GameController gc = GameController.instance;
+		int rank = gc.getMotoRank(gc.playerLoadID);
+		int levelID = GlobalData.currentLevel.levelID;
+		bool isCareer = GlobalData.currentRaceType == RaceType.Normal;
+		int reward = 0;
+		bool unlocked = false;
+		
+		if(gc.isFailed){
+			lbResult.text = "Failed";
+		}else{
+			lbResult.text = GlobalData.rankString[rank - 1];
+			if(isCareer){
+				reward = (int)(GlobalData.currentLevel.rewardMoney * GlobalData.rewardRatioWithRank[rank - 1]);
+				if(rank <= 3 && levelID < LevelData.levelTotalCount && !GameData.isLevelUnlock[levelID]){
+					GameData.setIsLevelUnlock(levelID + 1, true);
+					GlobalData.unlockNextLevelSuccess = true;
+					unlocked = true;
+				}
+				if(rank < GameData.levelRank[levelID - 1]){
+					GameData.setLevelRank(levelID, rank);
+				}
+				if(rank == 1){
+					GameData.setGoldCupNum(GameData.goldCupNum + 1);
+				}else if(rank == 2){
+					GameData.setSilverCupNum(GameData.silverCupNum + 1);
+				}else if(rank == 3){
+					GameData.setBronzeCupNum(GameData.bronzeCupNum + 1);
+				}
+			}
+			GameData.setMoney(GameData.currentMoney + reward);
+			GameData.setCompleteRaceNum(GameData.completeRaceNum + 1);
+			GameData.setRaceGetMoney(GameData.raceGetMoney + reward);
+		}
+		
+		// Play records count for every race, won or lost.
+		if((int)topSpeed > GameData.bestSpeed){
+			GameData.setBestSpeed((int)topSpeed);
+		}
+		// Whole minutes only; the rest carries over to the next race end.
+		int minutes = (int)((Time.realtimeSinceStartup - GameController.startTime) / 60);
+		GameController.startTime += minutes * 60;
+		GameData.setGameLength(GameData.gameLength + minutes);
+		GameData.saveData();
+		AchievementData.getAchievementData();
+		
+		lbReward.text = "+" + reward;
+		lbMoney.text = GameData.currentMoney.ToString();
+		lbUnlock.text = "Level " + (levelID + 1) + " unlocked";
+		hidePause();
+		completePanel.SetActiveRecursively(true);
+		lbUnlock.gameObject.active = unlocked;
+		
+		GameController.endCount ++;
+		if(GameController.endCount % GameController.EndCountShowAds == 0){
+			Platform.showFullScreenSmall();
+		}
+		
+		if(isCareer && !gc.isFailed && !GameData.hasRate){
+			gc.showRate();
+		}
+	}
+	
+	public void onRetry(){
+		Time.timeScale = 1.0f;
+		completePanel.SetActiveRecursively(false);
+		GameController.instance.reset();
+	}
+	
+	public void onMenu(){
+		Time.timeScale = 1.0f;
+		if(GlobalData.currentRaceType == RaceType.Quick){
+			GameController.instance.setState(GameState.QuickStart);
+		}else{
+			GameController.instance.setState(GameState.CareerUI);
+		}
+	}
+	
+	void Update(){
+		GameController gc = GameController.instance;
+		if(gc != null && gc.playerMoto != null && gc.startRace && !gc.hasComplete && gc.playerMoto.speed > topSpeed){
+			topSpeed = gc.playerMoto.speed;
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// The rate prompt (prefab UI/UIRate), shown until the player has rated once.
+/// </summary>
+public class UIRate : MonoBehaviour {
+	public static UIRate instance;
+	
+	public string storeUrl = "https://play.google.com/store/apps/details?id=com.example.motorace";
+	
+	void Awake(){
+		instance = this;
+	}
+	
+	void OnDestroy(){
+		instance = null;
+	}
+	
+	public void show(){
+		if(!GameData.hasRate){
+			gameObject.SetActiveRecursively(true);
+		}
+	}
+	
+	void hide(){
+		gameObject.SetActiveRecursively(false);
+	}
+	
+	public void onRate(){
+		GameData.setHasRate(true);
+		GameData.saveData();
+		Application.OpenURL(storeUrl);
+		hide();
+	}
+	
+	public void onLater(){
+		hide();
+	}
+}

@@ -1,0 +1,60 @@
+// Stand-in for the NGUI package: the widgets the game's scripts use, with no drawing.
+// A host reads the labels to show the screen and clicks a button with SendMessage("OnClick").
+using UnityEngine;
+using System.Collections.Generic;
+
+public class UIRoot : MonoBehaviour {
+}
+
+public class UIWidget : MonoBehaviour {
+	public int depth;
+	public int width = 100;
+	public int height = 100;
+	public Color color = Color.white;
+}
+
+public class UILabel : UIWidget {
+	public string text = "";
+}
+
+public class UISprite : UIWidget {
+	public string spriteName = "";
+}
+
+public class UITexture : UIWidget {
+	public Texture mainTexture;
+}
+
+public class UIInput : MonoBehaviour {
+	public string value = "";
+}
+
+public class EventDelegate {
+	public delegate void Callback();
+	Callback callback;
+
+	public EventDelegate(Callback call){
+		callback = call;
+	}
+
+	public static void Add(List<EventDelegate> list, Callback call){
+		list.Add(new EventDelegate(call));
+	}
+
+	public static void Execute(List<EventDelegate> list){
+		foreach(EventDelegate del in new List<EventDelegate>(list)){
+			del.callback();
+		}
+	}
+}
+
+public class UIButton : MonoBehaviour {
+	public bool isEnabled = true;
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnClick(){
+		if(isEnabled && enabled){
+			EventDelegate.Execute(onClick);
+		}
+	}
+}
