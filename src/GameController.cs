@@ -241,7 +241,7 @@ public class GameController : MonoBehaviour {
 		
 		for(int i = 0;i < motoNum;i++){
 			for(int j = i + 1;j < motoNum;j++){
-				if(PublicTools.isFloatEqual(hasPassPoint[i],hasPassPoint[j])){
+				if(PublicTools.isFloatEqual(motoCtrl[i].hasPassedPoint,motoCtrl[j].hasPassedPoint)){
 					if(!hasAddFloatPart[i]){
 						hasPassPoint[i] = hasPassPoint[i] + getPassedPointFloatPart(i);
 						hasAddFloatPart[i] = true;

@@ -6,7 +6,7 @@ using UnityEngine;
 public class UIRate : MonoBehaviour {
 	public static UIRate instance;
 	
-	public string storeUrl = "https://play.google.com/store/apps/details?id=com.example.motorace";
+	public string storeUrl = "market://details?id=com.example.motorace";
 	
 	void Awake(){
 		instance = this;

@@ -337,7 +337,7 @@ public static class Scenes {
 		go.transform.eulerAngles = info.angle;
 		Transform points = Obj(info.wayPointName, go.transform).transform;
 		for(int i = 0; i < waypointCount; i++){
-			Obj("point" + i, points).transform.position = LoopPoint(trackID, (i + 1) * 2 * Mathf.PI / waypointCount);
+			Obj("point" + i, points).transform.position = LoopPoint(trackID, (i + 0.5f) * 2 * Mathf.PI / waypointCount);
 		}
 		Trigger("colliderTerminal", go.transform, LoopPoint(trackID, 0.12f));
 		Trigger("colliderHalf", go.transform, LoopPoint(trackID, Mathf.PI));
