@@ -150,13 +150,15 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// Holds the throttle and goes on from each hint until the complete screen shows; answers
+	/// Holds the throttle, tilts the phone into the bends (the inside line) and goes on from each
+	/// hint until the complete screen shows; answers
 	/// whether it did within maxSeconds.
 	/// </summary>
 	public static bool Race(float maxSeconds){
 		return RunUntil(delegate(){
 			if(UIPlay.instance != null){
 				UIPlay.instance.isAddSpeed = true;
+				Input.acceleration = new Vector3(0.75f, 0, 0);
 			}
 			TouchToContinue();
 			return UIControlInPlay.instance != null && UIControlInPlay.instance.completePanel.activeInHierarchy;
