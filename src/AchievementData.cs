@@ -4,12 +4,9 @@
 /// </summary>
 public class AchievementData {
 	public const int achievementNum = 8;
-	public static string[] names;
 	public static int[][] targets;
-	public static int[][] rewards;		//每级奖励的金钱
 
 	public static void init(){
-		names = new string[]{"Racer", "Earner", "Collector", "Painter", "Mechanic", "Speedster", "Champion", "Veteran"};
 		targets = new int[][]{
 			new int[]{10, 50, 100, 300},			//races completed
 			new int[]{10000, 50000, 200000, 500000},	//money won
@@ -20,13 +17,6 @@ public class AchievementData {
 			new int[]{5, 20, 40},					//gold cups
 			new int[]{30, 120, 600, 1200}			//minutes played
 		};
-		rewards = new int[achievementNum][];
-		for(int i = 0; i < achievementNum; i++){
-			rewards[i] = new int[targets[i].Length];
-			for(int j = 0; j < targets[i].Length; j++){
-				rewards[i][j] = 1000 * (j + 1);
-			}
-		}
 	}
 
 	//该成就对应的存档计数

@@ -89,13 +89,11 @@ namespace UnityEngine {
 		// host call: Unity makes text assets from files; the host may make one from a string.
 		public TextAsset(string text) { content = text ?? ""; }
 		public string text => content;
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(content);
 		public override string ToString() => content;
 	}
 
 	public sealed class LightmapData {
 		public Texture2D lightmapFar { get; set; }
-		public Texture2D lightmapNear { get; set; }
 	}
 	public sealed class LightProbes : Object {
 		public LightProbes() { }
@@ -117,12 +115,8 @@ namespace UnityEngine {
 	}
 
 	public struct Keyframe {
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 		public float time { get; set; }
 		public float value { get; set; }
-		public float inTangent { get; set; }
-		public float outTangent { get; set; }
 	}
 	public sealed class AnimationCurve {
 		Keyframe[] k = new Keyframe[0];
@@ -133,32 +127,16 @@ namespace UnityEngine {
 		}
 		public int length => k.Length;
 		public Keyframe this[int index] => k[index];
-		public int AddKey(float time, float value) { keys = new List<Keyframe>(k) { new Keyframe(time, value) }.ToArray(); return Array.FindIndex(k, x => x.time == time); }
-		// Cubic Hermite between neighbouring keys with their tangents (flat by default); clamped outside the keys.
-		public float Evaluate(float time) {
-			if (k.Length == 0) return 0f;
-			if (time <= k[0].time) return k[0].value;
-			int i = 0;
-			while (i + 1 < k.Length && time > k[i + 1].time) i++;
-			if (i + 1 >= k.Length) return k[i].value;
-			Keyframe a = k[i], b = k[i + 1];
-			float dt = b.time - a.time, s = dt > 0f ? (time - a.time) / dt : 1f, s2 = s * s, s3 = s2 * s;
-			if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return s < 1f ? a.value : b.value;
-			return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent + (3 * s2 - 2 * s3) * b.value + (s3 - s2) * dt * b.inTangent;
-		}
 	}
 
 	public sealed class AudioClip : Object {
 		public float length { get; internal set; }
 	}
 	public sealed class AudioSource : Behaviour {
-		float vol = 1f;
 		public AudioClip clip { get; set; }
 		// True from Play until Stop or Pause; clips here have no sound to run out.
 		public bool isPlaying { get; private set; }
-		public float volume { get => vol; set => vol = Mathf.Clamp01(value); }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
@@ -185,7 +163,6 @@ namespace UnityEngine {
 		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public float length => clip != null ? clip.length : 0f;
-		public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
 		internal WrapMode Mode() {
 			WrapMode m = wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip?.wrapMode ?? WrapMode.Default;
 			return m == WrapMode.Default ? WrapMode.Once : m;
@@ -203,7 +180,6 @@ namespace UnityEngine {
 			if (s == null) states.Add(s = new AnimationState { owner = this, name = newName });
 			s.clip = clip;
 		}
-		public bool IsPlaying(string name) => this[name]?.enabled ?? false;
 		public bool Play(PlayMode mode = PlayMode.StopSameLayer) {
 			if (clip == null) return false;
 			if (!states.Exists(s => s.clip == clip)) AddClip(clip, clip.name);

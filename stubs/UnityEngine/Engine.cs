@@ -8,7 +8,7 @@ namespace UnityEngine {
 	// Drives the stand-in in Unity's place; its public members are host calls.
 	public static class Engine {
 		internal const double Eps = 1e-5;
-		internal class Invocation { public MonoBehaviour owner; public string method; public double due; public float rate; public long seq; }
+		internal class Invocation { public MonoBehaviour owner; public string method; public double due; public long seq; }
 		class Pending { public Object obj; public double due; }
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Invocation> invokes = new List<Invocation>();
@@ -144,8 +144,8 @@ namespace UnityEngine {
 			foreach (Transform t in go.tr.Subtree()) { t.go.isAsset = true; objects.Remove(t.go); }
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate) {
-			invokes.Add(new Invocation { owner = owner, method = method, due = Time.now + time, rate = rate, seq = ++seq });
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time) {
+			invokes.Add(new Invocation { owner = owner, method = method, due = Time.now + time, seq = ++seq });
 		}
 		// Due invokes in order of due time; one scheduled during this phase waits for the next frame.
 		static void RunInvokes() {
@@ -155,9 +155,8 @@ namespace UnityEngine {
 				foreach (Invocation i in invokes)
 					if (i.seq <= last && i.due <= Time.now + Eps && (next == null || i.due < next.due)) next = i;
 				if (next == null) return;
-				if (next.rate > 0f) next.due += next.rate; else invokes.Remove(next);
-				if (next.owner.destroyed) invokes.Remove(next);
-				else if (!Message(next.owner, next.method, null))
+				invokes.Remove(next);
+				if (!next.owner.destroyed && !Message(next.owner, next.method, null))
 					Debug.LogError("Trying to Invoke method: " + next.owner.GetType().Name + "." + next.method + " couldn't be called.");
 			}
 		}
@@ -261,11 +260,10 @@ namespace UnityEngine {
 			int idx = scenes.FindIndex(s => s.Key == name);
 			if (idx < 0) { RequestLoad(name, null); return; }
 			foreach (GameObject g in objects.ToArray())
-				if (!g.destroyed && g.tr.p is null && !g.keep) DestroyNow(g, false);
+				if (!g.destroyed && g.tr.p is null) DestroyNow(g, false);
 			pendingDestroy.RemoveAll(p => p.obj == null);
 			Application.loadedLevel = idx;
 			Application.loadedLevelName = name;
-			Time.levelStart = Time.now;
 			building = true;
 			try { scenes[idx].Value(); } finally { building = false; }
 			List<Component> woken = deferred;
@@ -275,16 +273,14 @@ namespace UnityEngine {
 	}
 
 	public class Time {
-		internal static double now, real, levelStart;
+		internal static double now, real;
 		static float scale = 1f;
 		public static float time => (float)now;
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup => (float)real;
-		public static float timeSinceLevelLoad => (float)(now - levelStart);
 		public static int frameCount { get; private set; }
 		public static float timeScale { get => scale; set => scale = Mathf.Max(0f, value); }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		internal static void Advance(float dt) {
 			unscaledDeltaTime = dt;
 			deltaTime = dt * scale;
@@ -293,29 +289,23 @@ namespace UnityEngine {
 			frameCount++;
 		}
 		internal static void Reset() {
-			now = real = levelStart = 0;
+			now = real = 0;
 			scale = 1f;
 			deltaTime = unscaledDeltaTime = 0f;
 			frameCount = 0;
-			fixedDeltaTime = 0.02f;
 		}
 	}
 
 	public sealed class Application {
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; } = -1;
-		public static int levelCount => Engine.scenes.Count;
-		public static bool isLoadingLevel => Engine.pendingScene != null;
 		public static void LoadLevel(string name) { Engine.RequestLoad(name, null); }
 		public static void LoadLevel(int index) { LoadLevel(Engine.SceneName(index)); }
 		public static AsyncOperation LoadLevelAsync(string levelName) { var op = new AsyncOperation(); return Engine.RequestLoad(levelName, op) ? op : null; }
 		public static AsyncOperation LoadLevelAsync(int index) => LoadLevelAsync(Engine.SceneName(index));
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-		public static void Quit() { }
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
 		public static bool isPlaying => true;
-		public static int targetFrameRate { get; set; } = -1;
 	}
 
 	public class YieldInstruction { }

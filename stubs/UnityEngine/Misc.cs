@@ -6,18 +6,11 @@ using System.IO;
 using System.Text;
 
 namespace UnityEngine {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 	// Holds its values and receives collision messages; it is not simulated (velocity does not move it).
 	public class Rigidbody : Component {
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
 		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
-		public float mass { get; set; } = 1f;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) {
-			if (!isKinematic) velocity += mode == ForceMode.Force ? force / mass * Time.fixedDeltaTime : mode == ForceMode.Acceleration ? force * Time.fixedDeltaTime : mode == ForceMode.Impulse ? force / mass : force;
-		}
 	}
 
 	public class Collider : Component {
@@ -52,13 +45,12 @@ namespace UnityEngine {
 	}
 
 	public class Collision {
-		readonly Collider self, other;
-		internal Collision(Collider self, Collider other) { this.self = self; this.other = other; }
+		readonly Collider other;
+		internal Collision(Collider other) { this.other = other; }
 		public Collider collider => other;
 		public Rigidbody rigidbody => other.attachedRigidbody;
 		public GameObject gameObject => rigidbody ? rigidbody.gameObject : other.gameObject;
 		public Transform transform => gameObject.transform;
-		public Vector3 relativeVelocity => (self.attachedRigidbody ? self.attachedRigidbody.velocity : Vector3.zero) - (rigidbody ? rigidbody.velocity : Vector3.zero);
 	}
 
 	// Just enough physics: overlapping colliders on active objects, reported as trigger and collision messages.
@@ -101,7 +93,7 @@ namespace UnityEngine {
 		// To the collider's object, and to its rigidbody's object when that is another one.
 		static void Deliver(Collider self, Collider other, bool trigger, string msg) {
 			if (self.destroyed || !self.go.activeInHierarchy) return;
-			object arg = trigger ? other : (object)new Collision(self, other);
+			object arg = trigger ? other : (object)new Collision(other);
 			Engine.SendTo(self.go, msg, arg, true);
 			Rigidbody r = self.attachedRigidbody;
 			if (r && !ReferenceEquals(r.go, self.go)) Engine.SendTo(r.go, msg, arg, true);
@@ -114,7 +106,6 @@ namespace UnityEngine {
 		public static implicit operator int(LayerMask mask) => mask.value;
 		public static implicit operator LayerMask(int intVal) => new LayerMask { value = intVal };
 		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName);
-		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
 	}
 
 	// Kept in a text file, one "type<TAB>key<TAB>value" line per key; read on first use, written by Save.
@@ -147,14 +138,9 @@ namespace UnityEngine {
 		}
 		static T Get<T>(string key, T defaultValue) => All().TryGetValue(key, out object v) && v is T t ? t : defaultValue;
 		public static void SetInt(string key, int value) { All()[key] = value; }
-		public static void SetFloat(string key, float value) { All()[key] = value; }
 		public static void SetString(string key, string value) { All()[key] = value ?? ""; }
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-		public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
 		public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
-		public static bool HasKey(string key) => All().ContainsKey(key);
-		public static void DeleteKey(string key) { All().Remove(key); }
-		public static void DeleteAll() { All().Clear(); }
 		public static void Save() {
 			var b = new StringBuilder();
 			foreach (var kv in All()) {
@@ -172,7 +158,7 @@ namespace UnityEngine {
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, RightShift = 303, LeftShift = 304,
-		Menu = 319, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
+		Menu = 319
 	}
 	public sealed class Input {
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
@@ -188,11 +174,6 @@ namespace UnityEngine {
 		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-		public static Vector3 mousePosition => Vector3.zero;
-		public static int touchCount => 0;
 	}
 
 	public sealed class Camera : Behaviour {
@@ -223,16 +204,12 @@ namespace UnityEngine {
 	public sealed class Screen {
 		public static int width { get; set; } = 800;
 		public static int height { get; set; } = 480;
-		public static float dpi { get; set; } = 240f;
 	}
 	// Unity reads these from the device; the setters are host calls.
 	public sealed class SystemInfo {
 		public static int systemMemorySize { get; set; } = 1024;
 		public static int graphicsMemorySize { get; set; } = 256;
 		public static int graphicsShaderLevel { get; set; } = 30;
-		public static string deviceModel { get; set; } = "Stand-in Phone";
-		public static string deviceUniqueIdentifier { get; set; } = "00000000000000000000000000000000";
-		public static string operatingSystem { get; set; } = "Android OS 4.4.2 / API-19";
 	}
 
 	public sealed class Debug {
@@ -243,8 +220,6 @@ namespace UnityEngine {
 		public static void LogWarning(object message, Object context = null) { Write("Warning: ", message); }
 		public static void LogError(object message, Object context = null) { Write("Error: ", message); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
@@ -261,6 +236,5 @@ namespace UnityEngine {
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum Space { World = 0, Self = 1 }
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine {
 		internal bool destroyed;
 		string n = "";
 		public virtual string name { get => n; set => n = value; }
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public override bool Equals(object o) => ReferenceEquals(this, o) || (o is null && destroyed);
 		public override int GetHashCode() => id;
@@ -24,11 +23,6 @@ namespace UnityEngine {
 		public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, position, rotation);
 		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { Engine.DestroyNow(obj, allowDestroyingAssets); }
-		public static void DontDestroyOnLoad(Object target) {
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (!(go is null)) go.transform.root.gameObject.keep = true;
-		}
 		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
@@ -47,7 +41,7 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		internal List<Component> components = new List<Component>();
 		internal Transform tr;
-		internal bool on = true, wasActive = true, isAsset, keep;
+		internal bool on = true, wasActive = true, isAsset;
 		public int layer;
 		public string tag = "Untagged";
 
@@ -120,9 +114,6 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.FindAll(g => g.activeInHierarchy && g.tag == tag).ToArray();
 
 		public Renderer renderer => GetComponent<Renderer>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
@@ -132,7 +123,7 @@ namespace UnityEngine {
 		public AudioSource audio => GetComponent<AudioSource>();
 		public GUIText guiText => GetComponent<GUIText>();
 		public GUITexture guiTexture => GetComponent<GUITexture>();
-		internal override void OnInstantiated() { isAsset = keep = false; }
+		internal override void OnInstantiated() { isAsset = false; }
 	}
 
 	public class Component : Object {
@@ -179,8 +170,7 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool started;
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
 		public bool IsInvoking() => Engine.invokes.Exists(i => ReferenceEquals(i.owner, this));
@@ -197,8 +187,6 @@ namespace UnityEngine {
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
-		public static void print(object message) { Debug.Log(message); }
 		internal override void OnInstantiated() { awoken = started = false; }
 	}
 
