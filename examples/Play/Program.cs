@@ -9,7 +9,9 @@ using Random = UnityEngine.Random;
 public static class Program {
 	public static int Main(string[] args){
 		int id;
-		if(args.Length != 2 || (args[0] != "career" && args[0] != "quick") || !int.TryParse(args[1], out id)){
+		bool career = args.Length == 2 && args[0] == "career";
+		int last = career ? LevelData.levelTotalCount : TrackData.allTrack.Length - 1;
+		if(args.Length != 2 || (!career && args[0] != "quick") || !int.TryParse(args[1], out id) || id < (career ? 1 : 0) || id > last){
 			Console.WriteLine("usage: career LEVEL (1.." + LevelData.levelTotalCount + ") | quick TRACK (0.." + (TrackData.allTrack.Length - 1) + ")");
 			return 2;
 		}
@@ -18,7 +20,7 @@ public static class Program {
 		Host.Boot("playerprefs.txt");
 		Random.seed = Environment.TickCount;
 		Host.EnterMenu("Rider");
-		bool chosen = args[0] == "career" ? Host.ChooseCareerLevel(id) : Host.ChooseQuickTrack(id);
+		bool chosen = career ? Host.ChooseCareerLevel(id) : Host.ChooseQuickTrack(id);
 		if(!chosen){
 			Host.PrintLabels(0);
 			Console.WriteLine("Refused: " + args[0] + " " + id + " can't be raced (locked or unknown).");
