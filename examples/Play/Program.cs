@@ -23,7 +23,7 @@ public static class Program {
 		bool chosen = career ? Host.ChooseCareerLevel(id) : Host.ChooseQuickTrack(id);
 		if(!chosen){
 			Host.PrintLabels(0);
-			Console.WriteLine("Refused: " + args[0] + " " + id + " can't be raced (locked or unknown).");
+			Console.WriteLine("Refused: " + args[0] + " " + id + " is locked.");
 			return 1;
 		}
 		if(!Host.StartRace() || !Host.Race(600)){
