@@ -29,17 +29,18 @@ public class UIPublic : MonoBehaviour {
 	}
 
 	public void disableControl(){
-		btGold.isEnabled = false;
-		btMoney.isEnabled = false;
-		btSetting.isEnabled = false;
-		btBack.isEnabled = false;
+		setControl(false);
 	}
 
 	public void enableControl(){
-		btGold.isEnabled = true;
-		btMoney.isEnabled = true;
-		btSetting.isEnabled = true;
-		btBack.isEnabled = true;
+		setControl(true);
+	}
+
+	void setControl(bool enable){
+		btGold.isEnabled = enable;
+		btMoney.isEnabled = enable;
+		btSetting.isEnabled = enable;
+		btBack.isEnabled = enable;
 	}
 
 	public void onGold(){
