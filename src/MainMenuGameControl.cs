@@ -261,6 +261,7 @@ public class MainMenuGameControl : MonoBehaviour {
 		globalInit();
 		//载入全局参数
 		GlobalData.init();
+		UISelectMoto.finishUpgrades();
 		PlayerControlInMenu.instance.init();
 
 		//对date数据进行判断

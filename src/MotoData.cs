@@ -11,7 +11,8 @@ public class MotoData {
 
 	/// <summary>
 	/// Each line of gameData/motoData: name, then motoMaxLevel values for each attribute
-	/// (0 top speed km/h, 1 seconds added to a time trial, 2 acceleration km/h per second).
+	/// (0 top speed km/h, 1 seconds added to a time trial, 2 acceleration km/h per second, 3 price:
+	/// level 1 the bike's own, level n the upgrade to n, 4 that upgrade's wait in seconds).
 	/// </summary>
 	public static void init(){
 		TextAsset asset = Resources.Load("gameData/motoData") as TextAsset;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-//选车界面：显示当前摩托车，切换已拥有的摩托车并开始比赛
+//选车界面：逐一显示所有摩托车，购买、升级已显示的摩托车并开始比赛
 public class UISelectMoto : MonoBehaviour {
 	public static UISelectMoto instance;
 
@@ -10,6 +10,10 @@ public class UISelectMoto : MonoBehaviour {
 	public UIButton btBuy;
 	public UILabel txtMotoName;
 	public UILabel txtMotoLevel;
+	public UILabel txtMotoPrice;
+
+	//显示中的摩托车；比赛总用当前的（已拥有的）摩托车
+	private int shownID;
 
 	void Awake(){
 		instance = this;
@@ -23,17 +27,77 @@ public class UISelectMoto : MonoBehaviour {
 		instance = null;
 	}
 
-	public void show(){
+	void Update(){
 		refresh();
-		if(TurtorialManager.instance != null){
-			TurtorialManager.instance.onHintStart();
-		}
+	}
+
+	public void show(){
+		shownID = GlobalData.currentPlayerMotoID;
+		refresh();
+		startHint();
 	}
 
 	void refresh(){
-		int id = GlobalData.currentPlayerMotoID;
+		finishUpgrades();
+		int id = shownID;
+		int level = GameData.motoLevel[id];
 		txtMotoName.text = MotoData.allMoto[id].name;
-		txtMotoLevel.text = "Level " + GameData.motoLevel[id];
+		txtMotoLevel.text = "Level " + level;
+		if(!GameData.isMotoBuy[id]){
+			txtMotoPrice.text = "Price " + price(id, 1);
+		}else if(GameData.isMotoUpgrade[id]){
+			long left = upgradeTimeLeft(id);
+			txtMotoPrice.text = string.Format("Upgrading {0:00}:{1:00}:{2:00}", left / 3600, left / 60 % 60, left % 60);
+		}else if(level < GlobalData.motoMaxLevel){
+			txtMotoPrice.text = "Upgrade " + price(id, level + 1);
+		}else{
+			txtMotoPrice.text = "Max level";
+		}
+	}
+
+	//level 1为摩托车价格，level n为升到n级的价格
+	static int price(int motoID, int level){
+		return (int)MotoData.getCurrentMotoValue(motoID, 3, level);
+	}
+
+	static long upgradeTimeLeft(int motoID){
+		long wait = (long)MotoData.getCurrentMotoValue(motoID, 4, GameData.motoLevel[motoID] + 1);
+		return Timer.instance.GetTimeLeft(wait, GameData.startUpgradeTime[motoID]);
+	}
+
+	//等待结束的升级：等级加一
+	public static void finishUpgrades(){
+		for(int i = 0; i < GlobalData.playerMotoNum; i++){
+			if(GameData.isMotoUpgrade[i] && upgradeTimeLeft(i) <= 0){
+				GameData.setMotoLevel(i, GameData.motoLevel[i] + 1);
+				GameData.setIsMotoUpgrade(i, false);
+				GameData.saveData();
+			}
+		}
+	}
+
+	bool canUpgrade(int id){
+		return GameData.isMotoBuy[id] && !GameData.isMotoUpgrade[id] && GameData.motoLevel[id] < GlobalData.motoMaxLevel;
+	}
+
+	//每个提示只出现一次，同一时间只有一个
+	void startHint(){
+		TurtorialManager t = TurtorialManager.instance;
+		if(t == null || t.isInTurtorial){
+			return;
+		}
+		t.onHintStart();
+		if(t.isInTurtorial){
+			return;
+		}
+		int next = (shownID + 1) % GlobalData.playerMotoNum;
+		if(GameData.hasMotoNum == 1 && GameData.isMotoBuy[shownID] && GameData.currentMoney >= price(next, 1)){
+			t.onHintNextMoto();
+		}else if(GameData.hasMotoNum == 1 && !GameData.isMotoBuy[shownID]){
+			t.onHintBuySecondMoto();
+		}else if(canUpgrade(shownID) && GameData.currentMoney >= price(shownID, GameData.motoLevel[shownID] + 1)){
+			t.onHintUpgrade();
+		}
 	}
 
 	public void disableControl(){
@@ -51,22 +115,21 @@ public class UISelectMoto : MonoBehaviour {
 		btBuy.isEnabled = enable;
 	}
 
-	//下一辆已购买的摩托车
+	//下一辆摩托车；已拥有的成为当前摩托车
 	public void onNext(){
 		endHint();
-		int id = GlobalData.currentPlayerMotoID;
-		for(int i = 1; i < GlobalData.playerMotoNum; i++){
-			int next = (GlobalData.currentPlayerMotoID + i) % GlobalData.playerMotoNum;
-			if(GameData.isMotoBuy[next]){
-				id = next;
-				break;
-			}
+		shownID = (shownID + 1) % GlobalData.playerMotoNum;
+		if(GameData.isMotoBuy[shownID]){
+			setCurrent(shownID);
 		}
+		MotoShowManager.instance.showMoto(shownID);
+		startHint();
+	}
+
+	void setCurrent(int id){
 		GlobalData.currentPlayerMotoID = id;
 		GlobalData.currentColorIndex = GameData.motoColorIndex[id];
 		GameData.setCurrentPlayerMotoID(id);
-		MotoShowManager.instance.showMoto(id);
-		refresh();
 	}
 
 	public void onStart(){
@@ -75,13 +138,37 @@ public class UISelectMoto : MonoBehaviour {
 		Loading.loadLevel("Game");
 	}
 
-	//没有商店功能，升级与购买按钮只结束提示
 	public void onUpgrade(){
 		endHint();
+		int id = shownID;
+		if(canUpgrade(id) && pay(price(id, GameData.motoLevel[id] + 1))){
+			GameData.setIsMotoUpgrade(id, true);
+			GameData.setStartUpgradeTime(id, Timer.instance.StartCountTime());
+			GameData.setUpgradeNum(GameData.upgradeNum + 1);
+			GameData.saveData();
+		}
 	}
 
 	public void onBuy(){
 		endHint();
+		int id = shownID;
+		if(!GameData.isMotoBuy[id] && pay(price(id, 1))){
+			GameData.setIsMotoBuy(id, true);
+			GameData.setHasMotoNum(GameData.hasMotoNum + 1);
+			setCurrent(id);
+			GameData.saveData();
+			startHint();
+		}
+	}
+
+	//钱不够则弹窗提示
+	bool pay(int money){
+		if(GameData.currentMoney < money){
+			MainMenuGameControl.instance.showPopWindow();
+			return false;
+		}
+		GameData.setMoney(GameData.currentMoney - money);
+		return true;
 	}
 
 	void endHint(){

@@ -139,6 +139,7 @@ public static class Scenes {
 		moto.btBuy = Button("btBuy", moto.transform, null);
 		moto.txtMotoName = Label("txtMotoName", moto.transform, "");
 		moto.txtMotoLevel = Label("txtMotoLevel", moto.transform, "");
+		moto.txtMotoPrice = Label("txtMotoPrice", moto.transform, "");
 
 		menu.achievementPanel = Obj("achievement", m);
 		menu.btAchievementClose = Button("btAchievementClose", menu.achievementPanel.transform, null);
@@ -153,6 +154,7 @@ public static class Scenes {
 		menu.moneyPanel = Obj("money", m);
 		menu.btMoneyClose = Button("btMoneyClose", menu.moneyPanel.transform, null);
 		menu.popWindowPanel = Obj("popWindow", m);
+		Label("txtPopWindow", menu.popWindowPanel.transform, "Not enough money");
 		menu.btPopWindowClose = Button("btPopWindowClose", menu.popWindowPanel.transform, null);
 		menu.salePanel = Obj("sale", m);
 		menu.txtSaleTime = Label("txtSaleTime", menu.salePanel.transform, "");

@@ -255,6 +255,60 @@ public class MenuTests {
 		Start.NoExceptions();
 	}
 
+	// The running hint is on bt; pressing bt ends it and does its job.
+	static void PressHint(TurtorialType type, UIButton bt){
+		Assert.True(TurtorialManager.instance.isInTurtorial);
+		Assert.Equal(type, TurtorialManager.instance.currentTurtorial);
+		Host.Click(bt);
+	}
+
+	[Fact]
+	public void BikeScreenBuysAndUpgradesWithItsHints(){
+		Start.Menu();
+		GameData.setHasPassTutorial((int)TurtorialType.HintStart, true);
+		Host.ChooseCareerLevel(1);
+		UISelectMoto s = UISelectMoto.instance;
+		Assert.False(s.btBuy.isEnabled);
+		PressHint(TurtorialType.HintNextMoto, s.btNext);
+		Assert.Equal("Price 6000", s.txtMotoPrice.text);
+		Assert.Equal(0, GlobalData.currentPlayerMotoID);
+		PressHint(TurtorialType.HintBuySecondMoto, s.btBuy);
+		Assert.True(GameData.isMotoBuy[1]);
+		Assert.Equal(2, GameData.hasMotoNum);
+		Assert.Equal(1, GlobalData.currentPlayerMotoID);
+		PressHint(TurtorialType.HintUpgrade, s.btUpgrade);
+		Assert.False(TurtorialManager.instance.isInTurtorial);
+		Assert.Equal(3000, GameData.currentMoney);
+		Assert.Equal(1, GameData.upgradeNum);
+		Assert.Equal("Upgrading 00:02:00", s.txtMotoPrice.text);
+		// refused: an upgrade under way, a bike at the top level, a bike it can't pay for
+		Host.Click(s.btUpgrade);
+		GameData.motoLevel[1] = GlobalData.motoMaxLevel;
+		GameData.isMotoUpgrade[1] = false;
+		Host.Click(s.btUpgrade);
+		Assert.False(GameData.isMotoUpgrade[1] || M.popWindowPanel.active);
+		GameData.motoLevel[1] = 1;
+		Host.Click(s.btNext);
+		Host.Click(s.btBuy);
+		Assert.True(M.popWindowPanel.active);
+		Assert.False(GameData.isMotoBuy[2]);
+		Assert.Equal(3000, GameData.currentMoney);
+		Assert.Equal(1, GlobalData.currentPlayerMotoID);
+		// the wait passes: the level rises when the menu starts, and the race uses it
+		GameData.setStartUpgradeTime(1, GameData.startUpgradeTime[1] - 120);
+		GameData.saveData();
+		Host.Boot(PlayerPrefs.filePath);
+		Host.Step();
+		Assert.Equal(2, GameData.motoLevel[1]);
+		Assert.False(GameData.isMotoUpgrade[1]);
+		Host.EnterMenu("Tester");
+		Host.ChooseCareerLevel(1);
+		Assert.Equal("Level 2", UISelectMoto.instance.txtMotoLevel.text);
+		Assert.True(Host.StartRace());
+		Assert.Equal(163, GameController.instance.playerMoto.motoMaxSpeed);
+		Start.NoExceptions();
+	}
+
 	[Fact]
 	public void DailyBonusByDate(){
 		Start.Menu();
