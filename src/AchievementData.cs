@@ -5,6 +5,9 @@
 public class AchievementData {
 	public const int achievementNum = 8;
 	public static int[][] targets;
+	//每一级的奖励金钱，与targets对应
+	public static int[][] rewards;
+	public static string[] names;
 
 	public static void init(){
 		targets = new int[][]{
@@ -17,6 +20,18 @@ public class AchievementData {
 			new int[]{5, 20, 40},					//gold cups
 			new int[]{30, 120, 600, 1200}			//minutes played
 		};
+		rewards = new int[][]{
+			new int[]{500, 2000, 5000, 15000},
+			new int[]{1000, 3000, 8000, 20000},
+			new int[]{1000, 3000, 6000, 10000},
+			new int[]{500, 1500, 3000},
+			new int[]{1000, 3000, 6000},
+			new int[]{1000, 2000, 4000},
+			new int[]{1000, 4000, 8000},
+			new int[]{500, 2000, 6000, 12000}
+		};
+		names = new string[]{"Races completed", "Money won", "Bikes owned", "Colours bought", "Upgrades", "Best speed",
+			"Gold cups", "Minutes played"};
 	}
 
 	//该成就对应的存档计数

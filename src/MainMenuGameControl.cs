@@ -295,9 +295,9 @@ public class MainMenuGameControl : MonoBehaviour {
 				GameData.isOnSale = true;
 				GameData.setIsOnSale(true);
 			}else{
-				// Steps forward in two-day strides until the start time is no longer in the past,
-				// then checks again whether now falls in that window.
-				while(GameData.startSaleTime < System.DateTime.Now.Ticks / 10000000){
+				// Steps forward in two-day strides until the window's end is no longer in the past,
+				// so a window still under way is kept, then checks again whether now falls in it.
+				while(GameData.startSaleTime + 1 * 24 * 60 * 60 < System.DateTime.Now.Ticks / 10000000){
 					GameData.startSaleTime += 2 * 24 * 60 * 60;
 				}
 				GameData.setStartSaleTime(GameData.startSaleTime);

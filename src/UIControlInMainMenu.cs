@@ -34,6 +34,9 @@ public class UIControlInMainMenu : MonoBehaviour {
 	public UIButton btSound, btMusic, btGravity, btSettingClose;
 	//可选的关闭按钮
 	public UIButton btGoldClose, btMoneyClose, btAchievementClose, btPopWindowClose;
+	//成就列表：每个成就一行与领取按钮
+	public UILabel[] txtAchievements;
+	public UIButton[] btTakeAchievements;
 
 	const long saleTime = 24 * 60 * 60;		//促销时长一天
 
@@ -50,6 +53,10 @@ public class UIControlInMainMenu : MonoBehaviour {
 		wire(btMoneyClose, hideMoney);
 		wire(btAchievementClose, hideAchievement);
 		wire(btPopWindowClose, hidePopWindow);
+		for(int i = 0; i < btTakeAchievements.Length; i++){
+			int id = i;
+			EventDelegate.Add(btTakeAchievements[i].onClick, delegate(){ onTakeAchievement(id); });
+		}
 	}
 
 	void wire(UIButton bt, EventDelegate.Callback call){
@@ -75,6 +82,15 @@ public class UIControlInMainMenu : MonoBehaviour {
 		if(salePanel.active){
 			refreshSale();
 		}
+		//切换界面时setState清除了标记的弹窗随之关闭
+		if(!isShowGold)
+			goldPanel.SetActiveRecursively(false);
+		if(!isShowMoney)
+			moneyPanel.SetActiveRecursively(false);
+		if(!isShowPopWindow)
+			popWindowPanel.SetActiveRecursively(false);
+		if(!isShowAchievement)
+			achievementPanel.SetActiveRecursively(false);
 	}
 
 	//显示一个主界面，隐藏另外三个；选车界面摄像机移到中间
@@ -109,6 +125,27 @@ public class UIControlInMainMenu : MonoBehaviour {
 
 	public void showAchievement(){
 		achievementPanel.SetActiveRecursively(true);
+		refreshAchievement();
+	}
+
+	//每个成就的计数与下一目标，可领取时显示领取按钮
+	void refreshAchievement(){
+		for(int i = 0; i < AchievementData.achievementNum; i++){
+			int next = GameData.nextAchievementGetIndex[i];
+			int[] targets = AchievementData.targets[i];
+			txtAchievements[i].text = AchievementData.names[i] + " " + AchievementData.getCount(i) + (next < targets.Length ? "/" + targets[next] : " done");
+			btTakeAchievements[i].gameObject.SetActiveRecursively(GameData.canGetAchievementIndex[i] >= next);
+		}
+	}
+
+	//领取下一级的奖励
+	public void onTakeAchievement(int id){
+		int rung = GameData.nextAchievementGetIndex[id];
+		GameData.setMoney(GameData.currentMoney + AchievementData.rewards[id][rung]);
+		GameData.setNextAchievementGetIndex(id, rung + 1);
+		AchievementData.getAchievementData();
+		GameData.saveData();
+		refreshAchievement();
 	}
 
 	public void hideAchievement(){

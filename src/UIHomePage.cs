@@ -1,20 +1,29 @@
 using UnityEngine;
 
-//主页：生涯模式与快速开始
+//主页：生涯模式、快速开始、成就与促销
 public class UIHomePage : MonoBehaviour {
 	public static UIHomePage instance;
 
 	public UIButton btCareer;
 	public UIButton btQuickStart;
+	public UIButton btAchievement;
+	//只在促销中且没有购买时显示
+	public UIButton btSale;
 
 	void Awake(){
 		instance = this;
 		EventDelegate.Add(btCareer.onClick, onCareer);
 		EventDelegate.Add(btQuickStart.onClick, onQuickStart);
+		EventDelegate.Add(btAchievement.onClick, onAchievement);
+		EventDelegate.Add(btSale.onClick, onSale);
 	}
 
 	void OnDestroy(){
 		instance = null;
+	}
+
+	void Update(){
+		btSale.gameObject.active = GameData.isOnSale && !GameData.hasBuySale;
 	}
 
 	public void show(){
@@ -24,13 +33,18 @@ public class UIHomePage : MonoBehaviour {
 	}
 
 	public void disableControl(){
-		btCareer.isEnabled = false;
-		btQuickStart.isEnabled = false;
+		setControl(false);
 	}
 
 	public void enableControl(){
-		btCareer.isEnabled = true;
-		btQuickStart.isEnabled = true;
+		setControl(true);
+	}
+
+	void setControl(bool enable){
+		btCareer.isEnabled = enable;
+		btQuickStart.isEnabled = enable;
+		btAchievement.isEnabled = enable;
+		btSale.isEnabled = enable;
 	}
 
 	public void onCareer(){
@@ -42,5 +56,13 @@ public class UIHomePage : MonoBehaviour {
 
 	public void onQuickStart(){
 		MainMenuGameControl.instance.setState(GameState.QuickStart);
+	}
+
+	public void onAchievement(){
+		MainMenuGameControl.instance.showAchievement();
+	}
+
+	public void onSale(){
+		MainMenuGameControl.instance.showSale();
 	}
 }

@@ -114,6 +114,8 @@ public static class Scenes {
 		menu.homePagePanel = home.gameObject;
 		home.btCareer = Button("btCareer", home.transform, null);
 		home.btQuickStart = Button("btQuickStart", home.transform, null);
+		home.btAchievement = Button("btAchievement", home.transform, null);
+		home.btSale = Button("btSale", home.transform, null);
 
 		UICareerMode career = Add<UICareerMode>("career", m);
 		menu.careerPanel = career.gameObject;
@@ -143,6 +145,12 @@ public static class Scenes {
 
 		menu.achievementPanel = Obj("achievement", m);
 		menu.btAchievementClose = Button("btAchievementClose", menu.achievementPanel.transform, null);
+		menu.txtAchievements = new UILabel[AchievementData.achievementNum];
+		menu.btTakeAchievements = new UIButton[AchievementData.achievementNum];
+		for(int i = 0; i < AchievementData.achievementNum; i++){
+			menu.txtAchievements[i] = Label("txtAchievement" + i, menu.achievementPanel.transform, "");
+			menu.btTakeAchievements[i] = Button("btTake" + i, menu.achievementPanel.transform, null);
+		}
 		menu.createNamePanel = Obj("createName", m);
 		menu.nameInput = Add<UIInput>("nameInput", menu.createNamePanel.transform);
 		menu.btNameOK = Button("btNameOK", menu.createNamePanel.transform, null);

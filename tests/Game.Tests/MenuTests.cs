@@ -113,9 +113,9 @@ public class MenuTests {
 		Assert.Contains("Music Off", M.txtSetting.text);
 		c.hideSetting();
 		Assert.False(M.settingPanel.active);
-		c.showMoney();
-		c.setState(GameState.HomePage);
-		Assert.False(M.isShowMoney);
+		Host.Click(pub.btMoney);
+		Host.Click(pub.btBack);
+		Assert.False(M.moneyPanel.active || M.isShowMoney);
 		Only(M.homePagePanel);
 		Start.NoExceptions();
 	}
@@ -332,7 +332,8 @@ public class MenuTests {
 		GameData.setStartSaleTime(start);
 		GameData.saveData();
 		Host.Boot(PlayerPrefs.filePath);
-		Host.Step();
+		Host.EnterMenu("Tester");
+		Host.TouchToContinue();
 	}
 
 	[Fact]
@@ -340,19 +341,43 @@ public class MenuTests {
 		Start.Boot();
 		Host.Step();
 		long now = Timer.instance.StartCountTime();
+		SaleBoot(now - 30 * 3600);
+		Assert.False(GameData.isOnSale || UIHomePage.instance.btSale.gameObject.active);
+		Assert.Equal((now + 18 * 3600).ToString(), PlayerPrefs.GetString("startSaleTime"));
 		SaleBoot(now - 60 * 3600);
-		Assert.False(GameData.isOnSale);
-		Assert.Equal((now + 36 * 3600).ToString(), PlayerPrefs.GetString("startSaleTime"));
-		SaleBoot(now - 3600);
 		Assert.True(GameData.isOnSale);
-		MainMenuGameControl.instance.showSale();
-		Host.Step();
+		Host.Click(UIHomePage.instance.btSale);
 		Assert.True(M.salePanel.active);
+		Assert.Matches("^(11:59|12:00)", M.txtSaleTime.text);
+		SaleBoot(now - 3600);
+		Host.Click(UIHomePage.instance.btSale);
 		Assert.StartsWith("2", M.txtSaleTime.text);
 		GameData.startSaleTime = now - 24 * 3600;
 		Host.Step();
-		Assert.False(M.salePanel.active || GameData.isOnSale);
+		Assert.False(M.salePanel.active || GameData.isOnSale || UIHomePage.instance.btSale.gameObject.active);
 		Assert.Equal("00:00:00", M.txtSaleTime.text);
 		Assert.Equal(0, PlayerPrefs.GetInt("isonsale"));
+	}
+
+	[Fact]
+	public void AchievementsTakeEachRungOnce(){
+		Start.Menu();
+		GameData.setCompleteRaceNum(12);
+		GameData.saveData();
+		Host.Boot(PlayerPrefs.filePath);
+		Host.EnterMenu("Tester");
+		Host.TouchToContinue();
+		int money = GameData.currentMoney;
+		Host.Click(UIHomePage.instance.btAchievement);
+		Assert.Equal("Races completed 12/10", M.txtAchievements[0].text);
+		Assert.True(M.btTakeAchievements[0].gameObject.active);
+		Assert.False(M.btTakeAchievements[1].gameObject.active);
+		Host.Click(M.btTakeAchievements[0]);
+		Assert.Equal(money + 500, GameData.currentMoney);
+		Assert.Equal(1, PlayerPrefs.GetInt("nextachievementget0"));
+		Assert.Equal("Races completed 12/50", M.txtAchievements[0].text);
+		Assert.False(M.btTakeAchievements[0].gameObject.active);
+		Assert.Equal(-1, GameData.canGetAchievementIndex[0]);
+		Start.NoExceptions();
 	}
 }
