@@ -317,6 +317,7 @@ public class SceneLoader : MonoBehaviour {
 		loadMoto(playerMotoID,aiMotoID,trackID);
 		
 		loadLightMap(trackID);
+		setSceneRenderColor(trackID);
 		loadLightProbes(trackID);
 		loadSkyBox(trackID);
 		loadMiniMap(trackID);

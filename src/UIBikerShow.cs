@@ -27,9 +27,12 @@ public class UIBikerShow : MonoBehaviour {
 		Invoke("endShow", showTime);
 	}
 	
-	// Nothing else starts the first countdown (reset starts it on a retry).
+	// Nothing else starts the first countdown; it starts as reset starts a retry's.
 	void endShow(){
 		gameObject.SetActiveRecursively(false);
+		GameController.instance.setState(GameState.Play);
+		UIPlay.instance.disableControl();
+		UIPlay.instance.btAddSpeed.isEnabled = true;
 		UIPlay.instance.showStartTime(GameController.instance.startRaceTime);
 		GameController.instance.startCountTime();
 	}

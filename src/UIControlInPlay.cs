@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Switches the race's screens (play, pause, complete) and settles the race on the complete
@@ -15,6 +16,7 @@ public class UIControlInPlay : MonoBehaviour {
 	public UILabel lbReward;
 	public UILabel lbMoney;
 	public UILabel lbUnlock;
+	public UILabel lbRecords;
 	
 	// The player's top speed in this race, for the best speed record.
 	private float topSpeed;
@@ -66,7 +68,9 @@ public class UIControlInPlay : MonoBehaviour {
 			lbResult.text = GlobalData.rankString[rank - 1];
 			if(isCareer){
 				reward = (int)(GlobalData.currentLevel.rewardMoney * GlobalData.rewardRatioWithRank[rank - 1]);
-				if(rank <= 3 && levelID < LevelData.levelTotalCount && !GameData.isLevelUnlock[levelID]){
+				// The level's rule (Loading.desStr): a top-3 place in a normal race; a knock-out or
+				// time trial not failed.
+				if((rank <= 3 || GlobalData.currentPlayMethod != PlayMethod.Normal) && levelID < LevelData.levelTotalCount && !GameData.isLevelUnlock[levelID]){
 					GameData.setIsLevelUnlock(levelID + 1, true);
 					GlobalData.unlockNextLevelSuccess = true;
 					unlocked = true;
@@ -80,6 +84,18 @@ public class UIControlInPlay : MonoBehaviour {
 					GameData.setSilverCupNum(GameData.silverCupNum + 1);
 				}else if(rank == 3){
 					GameData.setBronzeCupNum(GameData.bronzeCupNum + 1);
+				}
+				// The race time enters the level's top 3 in order; a default "d" entry is empty.
+				string record = gc.levelTime.ToString("0.00", CultureInfo.InvariantCulture) + "," + GameData.playerName + "," + MotoData.allMoto[GlobalData.currentPlayerMotoID].name;
+				float time = gc.levelTime;
+				for(int i = 0; i < GlobalData.levelRecordNum; i++){
+					string old = GameData.levelTop3ScoreAndName[levelID - 1, i];
+					float oldTime;
+					if(!float.TryParse(old.Split(',')[0], NumberStyles.Float, CultureInfo.InvariantCulture, out oldTime) || time < oldTime){
+						GameData.setLevelTopNameAndScore(levelID, i + 1, record);
+						record = old;
+						time = oldTime;
+					}
 				}
 			}
 			GameData.setMoney(GameData.currentMoney + reward);
@@ -101,9 +117,15 @@ public class UIControlInPlay : MonoBehaviour {
 		lbReward.text = "+" + reward;
 		lbMoney.text = GameData.currentMoney.ToString();
 		lbUnlock.text = "Level " + (levelID + 1) + " unlocked";
+		// The level's records, in a career race only.
+		lbRecords.text = "";
+		for(int i = 0; isCareer && i < GlobalData.levelRecordNum; i++){
+			lbRecords.text += GlobalData.rankString[i] + " " + GameData.levelTop3ScoreAndName[levelID - 1, i].Replace(",", " ") + (i < GlobalData.levelRecordNum - 1 ? " | " : "");
+		}
 		hidePause();
 		completePanel.SetActiveRecursively(true);
 		lbUnlock.gameObject.active = unlocked;
+		lbRecords.gameObject.active = isCareer;
 		
 		GameController.endCount ++;
 		if(GameController.endCount % GameController.EndCountShowAds == 0){
@@ -128,6 +150,11 @@ public class UIControlInPlay : MonoBehaviour {
 		}else{
 			GameController.instance.setState(GameState.CareerUI);
 		}
+	}
+	
+	public void onSelectMoto(){
+		Time.timeScale = 1.0f;
+		GameController.instance.setState(GameState.SelectMoto);
 	}
 	
 	void Update(){

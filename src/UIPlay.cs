@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The race screen: countdown, laps, rank, speed, time left, hints and the race buttons. A host
-/// holding a button sets the matching is… flag; held buttons count only while controlEnabled.
+/// The race screen: countdown, laps, rank, speed, time left, hints and the race buttons. A held
+/// button's press sets the matching is… flag; held buttons count only while controlEnabled.
 /// </summary>
 public class UIPlay : MonoBehaviour {
 	public static UIPlay instance;
@@ -15,6 +15,7 @@ public class UIPlay : MonoBehaviour {
 	public UIButton btLeft;
 	public UIButton btRight;
 	public UIButton btPause;
+	public UIButton btLookBack;
 	
 	public UILabel lbStartTime;
 	public UILabel lbLaps;
@@ -34,6 +35,11 @@ public class UIPlay : MonoBehaviour {
 	
 	void Awake(){
 		instance = this;
+		UIEventListener.Get(btAddSpeed.gameObject).onPress = delegate(GameObject go, bool pressed){ isAddSpeed = pressed; };
+		UIEventListener.Get(btReduceSpeed.gameObject).onPress = delegate(GameObject go, bool pressed){ isReduceSpeed = pressed; };
+		UIEventListener.Get(btLeft.gameObject).onPress = delegate(GameObject go, bool pressed){ isTurnLeft = pressed; };
+		UIEventListener.Get(btRight.gameObject).onPress = delegate(GameObject go, bool pressed){ isTurnRight = pressed; };
+		UIEventListener.Get(btLookBack.gameObject).onPress = delegate(GameObject go, bool pressed){ GameController.instance.isSwitchVision = pressed; };
 	}
 	
 	void OnDestroy(){

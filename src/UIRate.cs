@@ -8,8 +8,13 @@ public class UIRate : MonoBehaviour {
 	
 	public string storeUrl = "market://details?id=com.example.motorace";
 	
+	public UIButton btRate;
+	public UIButton btLater;
+	
 	void Awake(){
 		instance = this;
+		EventDelegate.Add(btRate.onClick, onRate);
+		EventDelegate.Add(btLater.onClick, onLater);
 	}
 	
 	void OnDestroy(){

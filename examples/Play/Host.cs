@@ -96,9 +96,19 @@ public static class Host {
 		Step();
 	}
 
+	/// <summary>Touches a button down or lets it go; a disabled button takes no touch.</summary>
+	public static void Press(UIButton bt, bool pressed){
+		if(bt.isEnabled || !pressed){
+			bt.gameObject.SendMessage("OnPress", pressed);
+		}
+	}
+
 	/// <summary>Touches the screen to go on from a running hint, as its "touch to continue" says.</summary>
 	public static void TouchToContinue(){
 		if(TurtorialManager.instance != null && TurtorialManager.instance.isInTurtorial){
+			if(printLabels){
+				Console.WriteLine(Time.realtimeSinceStartup.ToString("0.0").PadLeft(6) + "s  hint: " + TurtorialManager.instance.currentTurtorial);
+			}
 			TurtorialManager.instance.onButtonClick();
 			Step();
 		}
@@ -157,7 +167,7 @@ public static class Host {
 	public static bool Race(float maxSeconds){
 		return RunUntil(delegate(){
 			if(UIPlay.instance != null){
-				UIPlay.instance.isAddSpeed = true;
+				Press(UIPlay.instance.btAddSpeed, true);
 				Input.acceleration = new Vector3(0.75f, 0, 0);
 			}
 			TouchToContinue();

@@ -229,6 +229,7 @@ public static class Scenes {
 		play.btLeft = Button("btLeft", p, null);
 		play.btRight = Button("btRight", p, null);
 		play.btPause = Button("btPause", p, play.onPause);
+		play.btLookBack = Button("btLookBack", p, null);
 		play.lbStartTime = Label("lbStartTime", p, "");
 		play.lbLaps = Label("lbLaps", p, "");
 		play.lbRank = Label("lbRank", p, "");
@@ -250,8 +251,10 @@ public static class Scenes {
 		screens.lbReward = Label("lbReward", c, "");
 		screens.lbMoney = Label("lbMoney", c, "");
 		screens.lbUnlock = Label("lbUnlock", c, "");
+		screens.lbRecords = Label("lbRecords", c, "");
 		Button("btRetry", c, screens.onRetry);
 		Button("btMenu", c, screens.onMenu);
+		Button("btSelectMoto", c, screens.onSelectMoto);
 
 		UIBikerShow show = Add<UIBikerShow>("UIBikerShow", ui);
 		for(int i = 0; i < show.lbBikers.Length; i++){
@@ -289,7 +292,11 @@ public static class Scenes {
 		Prefab("gameResources/FXManager", delegate(GameObject go){ go.AddComponent<FXManager>(); });
 		Prefab("gameResources/Effect_Speed", Art);
 		Prefab("gameResources/Reflect", Art);
-		Prefab("UI/UIRate", delegate(GameObject go){ go.AddComponent<UIRate>(); });
+		Prefab("UI/UIRate", delegate(GameObject go){
+			UIRate rate = go.AddComponent<UIRate>();
+			rate.btRate = Button("btRate", go.transform, null);
+			rate.btLater = Button("btLater", go.transform, null);
+		});
 	}
 
 	static void bike(GameObject go){
@@ -360,6 +367,9 @@ public static class Scenes {
 			GameObject sea = Obj("sea", go.transform);
 			sea.AddComponent<MeshRenderer>();
 			sea.AddComponent<SeaMaterial>().currentSea = SeaMaterial.SeaType.SeaAGT;
+			// Level 1's brake zone (MotoCollider), a stretch after half-way.
+			Trigger("colliderStartBrake", go.transform, LoopPoint(trackID, 3.6f));
+			Trigger("colliderEndBrake", go.transform, LoopPoint(trackID, 4.1f));
 		}
 	}
 

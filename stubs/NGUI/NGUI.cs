@@ -1,5 +1,6 @@
 // Stand-in for the NGUI package: the widgets the game's scripts use, with no drawing.
-// A host reads the labels to show the screen and clicks a button with SendMessage("OnClick").
+// A host reads the labels to show the screen, clicks a button with SendMessage("OnClick") and
+// presses or lets one go with SendMessage("OnPress", bool).
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -56,5 +57,24 @@ public class UIButton : MonoBehaviour {
 		if(isEnabled && enabled){
 			EventDelegate.Execute(onClick);
 		}
+	}
+}
+
+public class UIEventListener : MonoBehaviour {
+	public delegate void BoolDelegate(GameObject go, bool state);
+	public BoolDelegate onPress;
+
+	void OnPress(bool isPressed){
+		if(onPress != null){
+			onPress(gameObject, isPressed);
+		}
+	}
+
+	public static UIEventListener Get(GameObject go){
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if(listener == null){
+			listener = go.AddComponent<UIEventListener>();
+		}
+		return listener;
 	}
 }
