@@ -145,11 +145,11 @@ public class PlayTests {
 		Assert.InRange(Mathf.DeltaAngle(0, cam.transform.eulerAngles.z), 3, look.maxAngleZ * 0.7f);
 		Input.acceleration = Vector3.zero;
 
-		GameController.instance.isSwitchVision = true;
+		Host.Press(UIPlay.instance.btLookBack, true);
 		Host.Step();
 		Assert.False(look.enabled);
 		Assert.Equal(0, Mathf.DeltaAngle(p.transform.eulerAngles.y + 180, cam.transform.eulerAngles.y), 1);
-		GameController.instance.isSwitchVision = false;
+		Host.Press(UIPlay.instance.btLookBack, false);
 		Host.Step();
 		Assert.True(look.enabled);
 		Assert.True(Vector3.Dot(p.transform.position - cam.transform.position, p.transform.forward) > 4);
@@ -211,7 +211,7 @@ public class PlayTests {
 		Input.acceleration = new Vector3(-0.9f, 0, 0);
 		Host.Step();
 		Assert.Equal(-1, UIPlay.directionRatio);
-		UIPlay.instance.isTurnRight = true;
+		Host.Press(UIPlay.instance.btRight, true);
 		Host.Step();
 		Assert.Equal(-1, UIPlay.directionRatio);
 
@@ -224,10 +224,10 @@ public class PlayTests {
 		Host.RunUntil(() => GameController.instance.startRace, 5);
 		Host.TouchToContinue();
 		Input.acceleration = new Vector3(0.5f, 0, 0);
-		UIPlay.instance.isTurnLeft = true;
+		Host.Press(UIPlay.instance.btLeft, true);
 		Host.Step();
 		Assert.Equal(-1, UIPlay.directionRatio);
-		UIPlay.instance.isTurnLeft = false;
+		Host.Press(UIPlay.instance.btLeft, false);
 		Host.Step();
 		Assert.Equal(0, UIPlay.directionRatio);
 		Start.NoExceptions();
@@ -344,6 +344,28 @@ public class PlayTests {
 		Host.Step();
 		Assert.True(p.isCrash);
 		Assert.False(Ai(0).isCrash);
+		Start.NoExceptions();
+	}
+
+	[Fact]
+	public void HeldButtonsThrottleAndBrake(){
+		MotorController p = Racing(1);
+		UIPlay ui = UIPlay.instance;
+		Host.Press(ui.btAddSpeed, true);
+		Host.Run(2);
+		float speed = p.speed;
+		Assert.True(speed > 20);
+		Host.Press(ui.btAddSpeed, false);
+		Host.Run(1);
+		Assert.Equal(speed - p.coastDeceleration, p.speed, 0);
+		Host.Press(ui.btReduceSpeed, true);
+		Host.Run(0.2f);
+		Assert.Equal(speed - p.coastDeceleration - 0.2f * p.brakeDeceleration, p.speed, 0);
+		speed = p.speed;
+		Host.Press(ui.btReduceSpeed, false);
+		Host.Press(ui.btAddSpeed, true);
+		Host.Run(0.5f);
+		Assert.True(p.speed > speed);
 		Start.NoExceptions();
 	}
 }

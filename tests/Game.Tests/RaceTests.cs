@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -47,6 +48,7 @@ public class RaceTests {
 		Assert.Same(Resources.Load("lightMap/" + t.lightMapName), LightmapSettings.lightmaps[0].lightmapFar);
 		Assert.Same(Resources.Load("lightMap/" + t.lightProbes), LightmapSettings.lightProbes);
 		Assert.Same(Resources.Load("skyBox/" + t.skyBoxName), GameObject.Find("sky").renderer.sharedMaterial.mainTexture);
+		Assert.Equal(t.renderColor, RenderSettings.ambientLight);
 
 		AiInfo[] info = SceneLoader.aiInfo;
 		Assert.Equal(6, info.Select(a => a.name).Distinct().Count());
@@ -405,5 +407,97 @@ public class RaceTests {
 		// From level 29 on the AI riders keep the seventh bike.
 		Start.CareerRace(29);
 		Assert.Equal(6, Gc.aiID);
+	}
+
+	// From the race under way: ahead AI riders far in front, the player past the rest, half-way,
+	// the finish line, then the complete screen.
+	static void ToComplete(int ahead){
+		for(int i = 0; i < ahead; i++){
+			Gc.motoCtrl[i].hasPassedPoint = 100;
+		}
+		Player.hasPassedPoint = 50;
+		Host.Press(UIPlay.instance.btAddSpeed, true);
+		Enter(Player, Half);
+		Enter(Player, Finish);
+		Assert.True(Host.RunUntil(() => Screens.completePanel.activeInHierarchy, 3.2f));
+	}
+
+	static UIButton Bt(string name) => Screens.completePanel.transform.FindChild(name).GetComponent<UIButton>();
+
+	[Fact]
+	public void FirstRaceRunsInStatePlay(){
+		Start.CareerRace(1);
+		Assert.True(Host.RunUntil(() => UIPlay.instance.lbStartTime.gameObject.activeInHierarchy, 2.1f));
+		Assert.Equal(GameState.Play, GlobalData.gameState);
+		Assert.True(AudioController.instance.audioSources[(int)AudioType.BackGroundMusicInPlay].isPlaying);
+		Assert.False(UIPlay.instance.controlEnabled);
+		Start.NoExceptions();
+	}
+
+	[Fact]
+	public void UnlockByTheLevelsRule(){
+		// 4th in a normal race unlocks nothing; 5th in a time trial finished in time unlocks.
+		foreach(int level in new[]{7, 3}){
+			Go(level);
+			ToComplete(level == 7 ? 3 : 4);
+			Assert.Equal(level == 7 ? "4th" : "5th", Screens.lbResult.text);
+			Assert.Equal(level == 3, Screens.lbUnlock.gameObject.activeInHierarchy);
+			Assert.Equal(level == 3, GameData.readIsLevelUnlock(level + 1));
+		}
+		Start.NoExceptions();
+	}
+
+	[Fact]
+	public void LevelRecordsKeptInOrderOfTimeAndShown(){
+		Go(7);
+		GameData.setLevelTopNameAndScore(7, 1, "0.01,Ann,moto03");
+		GameData.setLevelTopNameAndScore(7, 2, "99.00,Bob,moto02");
+		ToComplete(0);
+		string mine = Gc.levelTime.ToString("0.00", CultureInfo.InvariantCulture) + ",Tester,moto01";
+		Assert.Equal("1st 0.01 Ann moto03 | 2nd " + mine.Replace(",", " ") + " | 3rd 99.00 Bob moto02", Screens.lbRecords.text);
+		PlayerPrefs.filePath = PlayerPrefs.filePath;
+		Assert.Equal(mine, GameData.readLevelTopNameAndScore(7, 2));
+		Assert.Equal("99.00,Bob,moto02", GameData.readLevelTopNameAndScore(7, 3));
+		Start.NoExceptions();
+	}
+
+	[Fact]
+	public void RatePromptAndBikeScreenButtons(){
+		Go(7);
+		ToComplete(0);
+		UIRate rate = UIRate.instance;
+		Host.Click(rate.btLater);
+		Assert.False(rate.gameObject.activeSelf || GameData.hasRate);
+		Host.Click(Bt("btRetry"));
+		Assert.True(Host.RunUntil(() => Gc.startRace, 3));
+		ToComplete(0);
+		Assert.True(rate.gameObject.activeSelf);
+		Host.Click(rate.btRate);
+		Assert.False(rate.gameObject.activeSelf);
+		Assert.Contains("OpenURL: " + rate.storeUrl, Start.Log.ToString());
+		PlayerPrefs.filePath = PlayerPrefs.filePath;
+		Assert.True(GameData.readHasRate());
+
+		Host.Click(Bt("btSelectMoto"));
+		Assert.True(Host.RunUntil(() => UISelectMoto.instance != null && UISelectMoto.instance.gameObject.activeInHierarchy, 5));
+		Assert.Equal(GameState.SelectMoto, GlobalData.gameState);
+		Start.NoExceptions();
+	}
+
+	[Fact]
+	public void BrakeHintOnceInLevelOnesBrakeZone(){
+		Go(1);
+		Assert.True(Host.RunUntil(() => {
+			Host.Press(UIPlay.instance.btAddSpeed, true);
+			return TurtorialManager.instance.isInTurtorial;
+		}, 20));
+		Assert.Equal(TurtorialType.HintBrake, TurtorialManager.instance.currentTurtorial);
+		Assert.True(Gc.isDetectSpeed);
+		Assert.True(Host.Race(20));
+		Assert.False(Gc.isDetectSpeed);
+		Host.Click(Bt("btRetry"));
+		Assert.True(Host.RunUntil(() => Gc.hasComplete || TurtorialManager.instance.isInTurtorial, 30));
+		Assert.False(TurtorialManager.instance.isInTurtorial);
+		Start.NoExceptions();
 	}
 }
