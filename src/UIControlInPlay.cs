@@ -120,7 +120,7 @@ public class UIControlInPlay : MonoBehaviour {
 		// The level's records, in a career race only.
 		lbRecords.text = "";
 		for(int i = 0; isCareer && i < GlobalData.levelRecordNum; i++){
-			lbRecords.text += GlobalData.rankString[i] + " " + GameData.levelTop3ScoreAndName[levelID - 1, i].Replace(",", " ") + (i < GlobalData.levelRecordNum - 1 ? " | " : "");
+			lbRecords.text += (i > 0 ? " | " : "") + GlobalData.rankString[i] + " " + GameData.levelTop3ScoreAndName[levelID - 1, i].Replace(",", " ");
 		}
 		hidePause();
 		completePanel.SetActiveRecursively(true);

@@ -7,7 +7,8 @@ using System.Reflection;
 
 /// <summary>
 /// Plays the engine's and the player's part: starts the game as a fresh process would, runs the
-/// player loop, presses the buttons a player would and prints the labels whose text changes.
+/// player loop, presses the buttons a player would and prints the labels whose text changes and
+/// each hint it touches away.
 /// </summary>
 public static class Host {
 	public const float frameTime = 1.0f / 30;
