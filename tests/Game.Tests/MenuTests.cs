@@ -190,25 +190,6 @@ public class MenuTests {
 		Start.NoExceptions();
 	}
 
-	[Fact]
-	public void RatePrompt(){
-		Start.CareerRace(1);
-		Assert.True(Host.Race(120));
-		UIRate rate = UIRate.instance;
-		Assert.True(rate.gameObject.active);
-		rate.onLater();
-		Assert.False(rate.gameObject.active);
-		GameController.instance.showRate();
-		Assert.True(rate.gameObject.active);
-		rate.onRate();
-		Assert.False(rate.gameObject.active);
-		Assert.Equal(1, PlayerPrefs.GetInt("hasrate"));
-		Assert.Contains("OpenURL", Start.Log.ToString());
-		GameController.instance.showRate();
-		Assert.False(rate.gameObject.active);
-		Start.NoExceptions();
-	}
-
 	// A running hint on bt: raised by 16 and enabled, time paused or not; the click ends and saves it.
 	static void Hint(TurtorialType type, UIButton bt, bool pause){
 		TurtorialManager t = TurtorialManager.instance;

@@ -477,6 +477,8 @@ public class RaceTests {
 		Assert.Contains("OpenURL: " + rate.storeUrl, Start.Log.ToString());
 		PlayerPrefs.filePath = PlayerPrefs.filePath;
 		Assert.True(GameData.readHasRate());
+		Gc.showRate();
+		Assert.False(rate.gameObject.activeSelf);
 
 		Host.Click(Bt("btSelectMoto"));
 		Assert.True(Host.RunUntil(() => UISelectMoto.instance != null && UISelectMoto.instance.gameObject.activeInHierarchy, 5));
