@@ -300,7 +300,7 @@ public static class Scenes {
 		go.AddComponent<AIControl>();
 		go.AddComponent<MotoCollider>();
 		go.AddComponent<Rigidbody>();
-		go.AddComponent<SphereCollider>().radius = 1;
+		go.AddComponent<SphereCollider>().radius = 0.5f;
 		Obj("cameraLookTarget", go.transform).transform.localPosition = new Vector3(0, 1, 2);
 		Obj("dust", go.transform);
 		Art(Obj("body", go.transform));
