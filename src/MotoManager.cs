@@ -42,10 +42,12 @@ public class MotoManager : MonoBehaviour {
 	}
 
 	void standUp(){
-		transform.position = motoCtrl.hitPos;
-		Vector3 heading = motoCtrl.mWayPoints[motoCtrl.currentTargetCursor] - motoCtrl.hitPos;
-		heading.y = 0;
-		transform.rotation = Quaternion.LookRotation(heading);
+		//back on its line between the waypoints (an AI's lane, the road's middle for the player), off the roadside it hit
+		Vector3 from = motoCtrl.mWayPoints[motoCtrl.previousTargetCursor];
+		Vector3 segment = motoCtrl.mWayPoints[motoCtrl.currentTargetCursor] - from;
+		float lane = motoCtrl.isAI ? ((int)GetComponent<AIControl>().currentRoad - 1) * motoCtrl.laneWidth : 0;
+		transform.position = from + segment * Mathf.Clamp01(Vector3.Dot(motoCtrl.hitPos - from, segment) / segment.sqrMagnitude) + Vector3.Cross(Vector3.up, segment).normalized * lane;
+		transform.rotation = Quaternion.LookRotation(new Vector3(segment.x, 0, segment.z));
 		motoCtrl.isCrash = false;
 		if (!motoCtrl.isAI){
 			if (!GameController.instance.hasComplete){

@@ -352,6 +352,11 @@ public static class Scenes {
 		}
 		flags.tempTerminal = Trigger("tempColliderTerminal", go.transform, LoopPoint(trackID, 1.5f * Mathf.PI));
 		Art(Obj("road", go.transform));
+		//roadside barrier outside the loop a quarter lap on: only a bike steered fully outward reaches it
+		GameObject barrier = Obj("barrier", go.transform);
+		Vector3 center = (LoopPoint(trackID, 0) + LoopPoint(trackID, Mathf.PI)) / 2;
+		barrier.transform.position = center + (LoopPoint(trackID, Mathf.PI / 2) - center) * (trackRadius + 23) / trackRadius;
+		barrier.AddComponent<SphereCollider>().radius = 20;
 		GameObject tree = Obj("tree", go.transform);
 		tree.transform.position = LoopPoint(trackID, 0.5f) + Vector3.right * 20;
 		tree.AddComponent<TreeLookCamera>();

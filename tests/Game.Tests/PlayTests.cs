@@ -96,11 +96,14 @@ public class PlayTests {
 
 	[Fact]
 	public void CrashAndRecovery(){
-		MotorController p = Racing(1);
-		Throttle(5);
-		Assert.True(p.speed > 60);
-		Rock(p.transform.position + p.transform.forward * 3);
-		Assert.True(Host.RunUntil(() => p.isCrash, 1));
+		// steered fully outward at speed into the track's barrier, and an AI rider put into it:
+		// each stands up on its line (the road's middle, its lane), clear of it, and races on
+		MotorController p = Racing(1), ai = Ai(0);
+		MotoCollider hit = p.GetComponent<MotoCollider>();
+		Input.acceleration = new Vector3(-1, 0, 0);
+		Assert.True(Host.RunUntil(() => { UIPlay.instance.isAddSpeed = true; return p.isCrash; }, 8));
+		Assert.True(hit.isInCollision);
+		ai.transform.position = GameObject.Find("barrier").transform.position;
 		Camera cam = Camera.main;
 		SmoothFollow follow = cam.GetComponent<SmoothFollow>();
 		SmoothLookat look = cam.GetComponent<SmoothLookat>();
@@ -114,15 +117,19 @@ public class PlayTests {
 		Assert.Null(cam.transform.parent);
 		Assert.False(follow.enabled);
 		Assert.True(UIPlay.instance.blackScreen.activeSelf);
-		Assert.True(p.isCrash);
+		Assert.True(p.isCrash && ai.isCrash);
 		Assert.True(Host.RunUntil(() => !p.isCrash, 1));
-		Assert.Equal(p.hitPos, p.transform.position);
+		Vector3 a = p.mWayPoints[p.previousTargetCursor], ab = p.mWayPoints[p.currentTargetCursor] - a, ap = p.transform.position - a;
+		Assert.Equal(0, Vector3.Cross(ab, ap).magnitude, 2);
+		Assert.InRange(Vector3.Dot(ab, ap), 0, ab.sqrMagnitude);
 		Assert.Equal(0, Mathf.DeltaAngle(0, p.transform.eulerAngles.z), 1);
 		Assert.False(UIPlay.instance.blackScreen.activeSelf);
 		Assert.True(UIPlay.instance.controlEnabled);
 		Assert.True(follow.enabled && look.enabled);
+		Input.acceleration = Vector3.zero;
 		Throttle(1);
-		Assert.True(p.speed > 10);
+		Assert.True(p.speed > 10 && ai.speed > 10);
+		Assert.False(hit.isInCollision || ai.GetComponent<MotoCollider>().isInCollision);
 		Start.NoExceptions();
 	}
 
