@@ -38,6 +38,10 @@ public class TempCountTime : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		if(moto == null)
+		{
+			init();
+		}
 
 		// The run counts only when W is pressed from almost standing (under 3).
 		if(Input.GetKeyDown(KeyCode.W) && (moto.speed < 3))
@@ -135,10 +139,10 @@ public class TempCountTime : MonoBehaviour {
 				
 				brakeTime = Time.realtimeSinceStartup - startBrakeTime;
 				
-				brakeTimeUI.text = "100--0km/h Time: " + brakeTime.ToString("000") + "s";
+				brakeTimeUI.text = "100--0km/h Time: " + brakeTime.ToString("0.00") + "s";
 				brakeDisUI.text = "100--0km/h distance: " + brakeDis.ToString("00.00") + "m";
 				
-				Debug.LogWarning("100--0km/h Time: " + brakeTime.ToString("000") + "s");
+				Debug.LogWarning("100--0km/h Time: " + brakeTime.ToString("0.00") + "s");
 				Debug.LogWarning("100--0km/h distance: " + brakeDis.ToString("00.00") + "m");
 				
 			}

@@ -248,7 +248,6 @@ public class PlayTests {
 		tool.addSpeedTimeUI = new GameObject("add").AddComponent<GUIText>();
 		tool.brakeTimeUI = new GameObject("brake").AddComponent<GUIText>();
 		tool.brakeDisUI = new GameObject("dis").AddComponent<GUIText>();
-		tool.init();
 		Input.SetKey(KeyCode.W, true);
 		Assert.True(Host.RunUntil(() => p.speed >= 100, 10));
 		Host.Step();
@@ -259,6 +258,7 @@ public class PlayTests {
 		Assert.True(Host.RunUntil(() => p.speed == 0, 5));
 		Assert.InRange(tool.brakeTime, 1.8f, 2.1f);
 		Assert.InRange(tool.brakeDis, 20, 35);
+		Assert.Equal("100--0km/h Time: " + tool.brakeTime.ToString("0.00") + "s", tool.brakeTimeUI.text);
 		Assert.Equal("100--0km/h distance: " + tool.brakeDis.ToString("00.00") + "m", tool.brakeDisUI.text);
 		Start.NoExceptions();
 	}
