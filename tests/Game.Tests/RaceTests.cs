@@ -378,6 +378,25 @@ public class RaceTests {
 		Start.NoExceptions();
 	}
 
+	// In neighbouring lanes the AI riders keep their speed, and the race line keeps off the barrier.
+	[Fact]
+	public void AiRidersSideBySide(){
+		Start.QuickRace(3);
+		float slowest = 999;
+		Assert.True(Host.RunUntil(() => {
+			Input.acceleration = new Vector3(0.75f, 0, 0);
+			foreach(MotorController m in Gc.motoCtrl){
+				Assert.False(m.GetComponent<MotoCollider>().isInCollision);
+				if(m.isAI && !m.hasCompleteRace && Gc.levelTime > 5){
+					slowest = Mathf.Min(slowest, m.speed);
+				}
+			}
+			return Throttle();
+		}, 300));
+		Assert.True(slowest > 30);
+		Start.NoExceptions();
+	}
+
 	[Fact]
 	public void AiTorqueRotation(){
 		Start.CareerRace(8);
