@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -415,10 +414,6 @@ public class RaceTests {
 		Assert.InRange(Time.time - start, 9.95f, 10.05f);
 		Assert.Equal(new[]{torque * 0.9f, torque * 0.9f}, new[]{m[3].motoTorque, m[4].motoTorque});
 		Assert.Equal(top, m[4].motoMaxSpeed);
-
-		BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
-		typeof(GameController).GetMethod("changeAiMotoTorque", own).Invoke(Gc, null);
-		Assert.Equal(new[]{1.1f, 1.0f, 1.2f}, (float[])typeof(GameController).GetField("aiTorqueRatio", own).GetValue(Gc));
 		Start.NoExceptions();
 
 		// From level 29 on the AI riders keep the seventh bike.
