@@ -32,17 +32,6 @@ namespace UnityEngine {
 			return true;
 		}
 	}
-	// Against a sphere the test is exact; against another box the box counts as its bounding sphere.
-	public class BoxCollider : Collider {
-		public Vector3 size { get; set; } = Vector3.one;
-		public Vector3 center { get; set; }
-		internal override bool Sphere(out Vector3 c, out float r) { c = transform.TransformPoint(center); r = Vector3.Scale(size, transform.lossyScale).magnitude * 0.5f; return true; }
-		internal bool Touches(Vector3 c, float r) {
-			Vector3 l = transform.InverseTransformPoint(c) - center, h = size * 0.5f;
-			var q = new Vector3(Mathf.Clamp(l.x, -h.x, h.x), Mathf.Clamp(l.y, -h.y, h.y), Mathf.Clamp(l.z, -h.z, h.z));
-			return (transform.TransformPoint(q + center) - c).sqrMagnitude <= r * r;
-		}
-	}
 
 	public class Collision {
 		readonly Collider other;
@@ -60,8 +49,6 @@ namespace UnityEngine {
 
 		static bool Overlap(Collider a, Collider b) {
 			if (!a.Sphere(out Vector3 ca, out float ra) || !b.Sphere(out Vector3 cb, out float rb)) return false;
-			if (a is BoxCollider ba && b is SphereCollider) return ba.Touches(cb, rb);
-			if (b is BoxCollider bb && a is SphereCollider) return bb.Touches(ca, ra);
 			return (ca - cb).sqrMagnitude <= (ra + rb) * (ra + rb);
 		}
 		// A pair counts when at least one has a rigidbody (not both the same one); a collision needs one that is not kinematic.
@@ -179,8 +166,6 @@ namespace UnityEngine {
 	public sealed class Camera : Behaviour {
 		public float fieldOfView { get; set; } = 60f;
 		public float orthographicSize { get; set; } = 5f;
-		public bool orthographic { get; set; }
-		public float depth { get; set; }
 		// The first enabled camera on an active object tagged "MainCamera".
 		public static Camera main => Array.Find(allCameras, c => c.go.tag == "MainCamera");
 		public static Camera[] allCameras {
@@ -194,10 +179,6 @@ namespace UnityEngine {
 	public sealed class GUIText : Behaviour {
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
-	}
-	public sealed class GUITexture : Behaviour {
-		public Texture texture { get; set; }
-		public Color color { get; set; } = Color.gray;
 	}
 
 	// Unity reads these from the device; the setters are host calls.

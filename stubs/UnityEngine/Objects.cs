@@ -122,7 +122,6 @@ namespace UnityEngine {
 		public Collider collider => GetComponent<Collider>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public GUIText guiText => GetComponent<GUIText>();
-		public GUITexture guiTexture => GetComponent<GUITexture>();
 		internal override void OnInstantiated() { isAsset = false; }
 	}
 
@@ -150,7 +149,6 @@ namespace UnityEngine {
 		public Collider collider => go.collider;
 		public AudioSource audio => go.audio;
 		public GUIText guiText => go.guiText;
-		public GUITexture guiTexture => go.guiTexture;
 		// What an engine component does on waking (playOnAwake and the like).
 		internal virtual void EngineAwake() { }
 		internal override void OnInstantiated() { awoken = false; }
