@@ -317,7 +317,7 @@ public static class Scenes {
 		go.AddComponent<AIControl>();
 		go.AddComponent<MotoCollider>();
 		go.AddComponent<Rigidbody>();
-		go.AddComponent<SphereCollider>().radius = 1;
+		go.AddComponent<SphereCollider>().radius = 0.5f;
 		Obj("cameraLookTarget", go.transform).transform.localPosition = new Vector3(0, 1, 2);
 		Obj("dust", go.transform);
 		Art(Obj("body", go.transform));
@@ -369,6 +369,11 @@ public static class Scenes {
 		}
 		flags.tempTerminal = Trigger("tempColliderTerminal", go.transform, LoopPoint(trackID, 1.5f * Mathf.PI));
 		Art(Obj("road", go.transform));
+		//roadside barrier outside the loop a quarter lap on: only a bike steered fully outward reaches it
+		GameObject barrier = Obj("barrier", go.transform);
+		Vector3 center = (LoopPoint(trackID, 0) + LoopPoint(trackID, Mathf.PI)) / 2;
+		barrier.transform.position = center + (LoopPoint(trackID, Mathf.PI / 2) - center) * (trackRadius + 23) / trackRadius;
+		barrier.AddComponent<SphereCollider>().radius = 20;
 		GameObject tree = Obj("tree", go.transform);
 		tree.transform.position = LoopPoint(trackID, 0.5f) + Vector3.right * 20;
 		tree.AddComponent<TreeLookCamera>();

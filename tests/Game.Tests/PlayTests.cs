@@ -96,11 +96,14 @@ public class PlayTests {
 
 	[Fact]
 	public void CrashAndRecovery(){
-		MotorController p = Racing(1);
-		Throttle(5);
-		Assert.True(p.speed > 60);
-		Rock(p.transform.position + p.transform.forward * 3);
-		Assert.True(Host.RunUntil(() => p.isCrash, 1));
+		// steered fully outward at speed into the track's barrier, and an AI rider put into it:
+		// each stands up on its line (the road's middle, its lane), clear of it, and races on
+		MotorController p = Racing(1), ai = Ai(0);
+		MotoCollider hit = p.GetComponent<MotoCollider>();
+		Input.acceleration = new Vector3(-1, 0, 0);
+		Assert.True(Host.RunUntil(() => { UIPlay.instance.isAddSpeed = true; return p.isCrash; }, 8));
+		Assert.True(hit.isInCollision);
+		ai.transform.position = GameObject.Find("barrier").transform.position;
 		Camera cam = Camera.main;
 		SmoothFollow follow = cam.GetComponent<SmoothFollow>();
 		SmoothLookat look = cam.GetComponent<SmoothLookat>();
@@ -114,15 +117,19 @@ public class PlayTests {
 		Assert.Null(cam.transform.parent);
 		Assert.False(follow.enabled);
 		Assert.True(UIPlay.instance.blackScreen.activeSelf);
-		Assert.True(p.isCrash);
+		Assert.True(p.isCrash && ai.isCrash);
 		Assert.True(Host.RunUntil(() => !p.isCrash, 1));
-		Assert.Equal(p.hitPos, p.transform.position);
+		Vector3 a = p.mWayPoints[p.previousTargetCursor], ab = p.mWayPoints[p.currentTargetCursor] - a, ap = p.transform.position - a;
+		Assert.Equal(0, Vector3.Cross(ab, ap).magnitude, 2);
+		Assert.InRange(Vector3.Dot(ab, ap), 0, ab.sqrMagnitude);
 		Assert.Equal(0, Mathf.DeltaAngle(0, p.transform.eulerAngles.z), 1);
 		Assert.False(UIPlay.instance.blackScreen.activeSelf);
 		Assert.True(UIPlay.instance.controlEnabled);
 		Assert.True(follow.enabled && look.enabled);
+		Input.acceleration = Vector3.zero;
 		Throttle(1);
-		Assert.True(p.speed > 10);
+		Assert.True(p.speed > 10 && ai.speed > 10);
+		Assert.False(hit.isInCollision || ai.GetComponent<MotoCollider>().isInCollision);
 		Start.NoExceptions();
 	}
 
@@ -241,7 +248,6 @@ public class PlayTests {
 		tool.addSpeedTimeUI = new GameObject("add").AddComponent<GUIText>();
 		tool.brakeTimeUI = new GameObject("brake").AddComponent<GUIText>();
 		tool.brakeDisUI = new GameObject("dis").AddComponent<GUIText>();
-		tool.init();
 		Input.SetKey(KeyCode.W, true);
 		Assert.True(Host.RunUntil(() => p.speed >= 100, 10));
 		Host.Step();
@@ -252,6 +258,7 @@ public class PlayTests {
 		Assert.True(Host.RunUntil(() => p.speed == 0, 5));
 		Assert.InRange(tool.brakeTime, 1.8f, 2.1f);
 		Assert.InRange(tool.brakeDis, 20, 35);
+		Assert.Equal("100--0km/h Time: " + tool.brakeTime.ToString("0.00") + "s", tool.brakeTimeUI.text);
 		Assert.Equal("100--0km/h distance: " + tool.brakeDis.ToString("00.00") + "m", tool.brakeDisUI.text);
 		Start.NoExceptions();
 	}

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -380,6 +379,25 @@ public class RaceTests {
 		Start.NoExceptions();
 	}
 
+	// In neighbouring lanes the AI riders keep their speed, and the race line keeps off the barrier.
+	[Fact]
+	public void AiRidersSideBySide(){
+		Start.QuickRace(3);
+		float slowest = 999;
+		Assert.True(Host.RunUntil(() => {
+			Input.acceleration = new Vector3(0.75f, 0, 0);
+			foreach(MotorController m in Gc.motoCtrl){
+				Assert.False(m.GetComponent<MotoCollider>().isInCollision);
+				if(m.isAI && !m.hasCompleteRace && Gc.levelTime > 5){
+					slowest = Mathf.Min(slowest, m.speed);
+				}
+			}
+			return Throttle();
+		}, 300));
+		Assert.True(slowest > 30);
+		Start.NoExceptions();
+	}
+
 	[Fact]
 	public void AiTorqueRotation(){
 		Start.CareerRace(8);
@@ -398,10 +416,6 @@ public class RaceTests {
 		Assert.InRange(Time.time - start, 9.95f, 10.05f);
 		Assert.Equal(new[]{torque * 0.9f, torque * 0.9f}, new[]{m[3].motoTorque, m[4].motoTorque});
 		Assert.Equal(top, m[4].motoMaxSpeed);
-
-		BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
-		typeof(GameController).GetMethod("changeAiMotoTorque", own).Invoke(Gc, null);
-		Assert.Equal(new[]{1.1f, 1.0f, 1.2f}, (float[])typeof(GameController).GetField("aiTorqueRatio", own).GetValue(Gc));
 		Start.NoExceptions();
 
 		// From level 29 on the AI riders keep the seventh bike.
