@@ -230,7 +230,7 @@ public class MenuTests {
 		Assert.True(Host.RunUntil(hint, 5));
 		Hint(TurtorialType.HintAddSpeed, UIPlay.instance.btAddSpeed, true);
 		GameController.instance.isDetectSpeed = true;
-		UIPlay.instance.isAddSpeed = true;
+		Host.Press(UIPlay.instance.btAddSpeed, true);
 		Assert.True(Host.RunUntil(hint, 5));
 		Hint(TurtorialType.HintBrake, UIPlay.instance.btReduceSpeed, true);
 		Start.NoExceptions();

@@ -12,7 +12,7 @@ public class PlayTests {
 	}
 
 	static void Throttle(float seconds){
-		UIPlay.instance.isAddSpeed = true;
+		Host.Press(UIPlay.instance.btAddSpeed, true);
 		Host.Run(seconds);
 	}
 
@@ -101,7 +101,7 @@ public class PlayTests {
 		MotorController p = Racing(1), ai = Ai(0);
 		MotoCollider hit = p.GetComponent<MotoCollider>();
 		Input.acceleration = new Vector3(-1, 0, 0);
-		Assert.True(Host.RunUntil(() => { UIPlay.instance.isAddSpeed = true; return p.isCrash; }, 8));
+		Assert.True(Host.RunUntil(() => { Host.Press(UIPlay.instance.btAddSpeed, true); return p.isCrash; }, 8));
 		Assert.True(hit.isInCollision);
 		ai.transform.position = GameObject.Find("barrier").transform.position;
 		Camera cam = Camera.main;

@@ -28,7 +28,7 @@ public class RaceTests {
 	static float Flag(int i) => (i + 0.5f) * Mathf.PI / 2;
 
 	static bool Throttle(){
-		UIPlay.instance.isAddSpeed = true;
+		Host.Press(UIPlay.instance.btAddSpeed, true);
 		Host.TouchToContinue();
 		return Gc.hasComplete;
 	}
@@ -164,7 +164,7 @@ public class RaceTests {
 		// Level 1 ends at its temporary finish line, after half-way.
 		Go(1);
 		Assert.True(TimeFlagTrack.instance.tempTerminal.activeInHierarchy);
-		UIPlay.instance.isAddSpeed = true;
+		Host.Press(UIPlay.instance.btAddSpeed, true);
 		Enter(Player, 1.5f * Mathf.PI);
 		Assert.False(Gc.hasComplete);
 		Enter(Player, Half);
@@ -295,7 +295,7 @@ public class RaceTests {
 	public void TimeFlagsWrapAndTheLastLapHidesItsLastFlag(){
 		Go(21);
 		TimeFlagTrack track = TimeFlagTrack.instance;
-		UIPlay.instance.isAddSpeed = true;
+		Host.Press(UIPlay.instance.btAddSpeed, true);
 		for(int i = 0; i < 4; i++){
 			Enter(Player, Flag(i));
 		}
@@ -319,7 +319,7 @@ public class RaceTests {
 		int money = GameData.currentMoney;
 		Gc.motoCtrl[0].hasPassedPoint = 100;
 		Player.hasPassedPoint = 50;
-		UIPlay.instance.isAddSpeed = true;
+		Host.Press(UIPlay.instance.btAddSpeed, true);
 		Enter(Player, Half);
 		Enter(Player, Finish);
 		Host.Step();
@@ -349,7 +349,7 @@ public class RaceTests {
 	[Fact]
 	public void LapsCountOnlyAfterHalfWay(){
 		Go(16);
-		UIPlay.instance.isAddSpeed = true;
+		Host.Press(UIPlay.instance.btAddSpeed, true);
 		Enter(Player, Finish);
 		Assert.Equal(0, Player.hasPassedLaps);
 		Enter(Player, Half);
