@@ -82,15 +82,17 @@ public class UIControlInMainMenu : MonoBehaviour {
 		if(salePanel.active){
 			refreshSale();
 		}
-		//切换界面时setState清除了标记的弹窗随之关闭
-		if(!isShowGold)
-			goldPanel.SetActiveRecursively(false);
-		if(!isShowMoney)
-			moneyPanel.SetActiveRecursively(false);
-		if(!isShowPopWindow)
-			popWindowPanel.SetActiveRecursively(false);
-		if(!isShowAchievement)
-			achievementPanel.SetActiveRecursively(false);
+		hideCleared(goldPanel, isShowGold);
+		hideCleared(moneyPanel, isShowMoney);
+		hideCleared(popWindowPanel, isShowPopWindow);
+		hideCleared(achievementPanel, isShowAchievement);
+	}
+
+	//切换界面时setState清除了标记的弹窗随之关闭
+	void hideCleared(GameObject panel, bool isShow){
+		if(!isShow && panel.active){
+			panel.SetActiveRecursively(false);
+		}
 	}
 
 	//显示一个主界面，隐藏另外三个；选车界面摄像机移到中间
