@@ -772,12 +772,12 @@ public class GameController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Schedules countTime at 0, 1, ... startRaceTime-1 seconds; each call subtracts one, so the
-	/// last call reaches zero and starts the race.
+	/// Schedules countTime at 1, 2, ... startRaceTime seconds; each call subtracts one, so every
+	/// number shows for a second and the last call reaches zero and starts the race.
 	/// </summary>
 	public void startCountTime(){
 		for(int i = 0; i < startRaceTime; i ++){
-			Invoke("countTime",i);
+			Invoke("countTime",i + 1);
 		}
 	}
 	

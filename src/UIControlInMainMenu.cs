@@ -79,7 +79,7 @@ public class UIControlInMainMenu : MonoBehaviour {
 	}
 
 	void Update(){
-		if(salePanel.active){
+		if(GameData.isOnSale){
 			refreshSale();
 		}
 		hideCleared(goldPanel, isShowGold);
@@ -127,6 +127,7 @@ public class UIControlInMainMenu : MonoBehaviour {
 
 	public void showAchievement(){
 		achievementPanel.SetActiveRecursively(true);
+		AchievementData.getAchievementData();
 		refreshAchievement();
 	}
 

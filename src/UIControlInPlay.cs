@@ -91,7 +91,7 @@ public class UIControlInPlay : MonoBehaviour {
 				for(int i = 0; i < GlobalData.levelRecordNum; i++){
 					string old = GameData.levelTop3ScoreAndName[levelID - 1, i];
 					float oldTime;
-					if(!float.TryParse(old.Split(',')[0], NumberStyles.Float, CultureInfo.InvariantCulture, out oldTime) || time < oldTime){
+					if(!recordTime(old, out oldTime) || time < oldTime){
 						GameData.setLevelTopNameAndScore(levelID, i + 1, record);
 						record = old;
 						time = oldTime;
@@ -117,10 +117,12 @@ public class UIControlInPlay : MonoBehaviour {
 		lbReward.text = "+" + reward;
 		lbMoney.text = GameData.currentMoney.ToString();
 		lbUnlock.text = "Level " + (levelID + 1) + " unlocked";
-		// The level's records, in a career race only.
+		// The level's records, in a career race only; an empty slot shows "-".
 		lbRecords.text = "";
 		for(int i = 0; isCareer && i < GlobalData.levelRecordNum; i++){
-			lbRecords.text += (i > 0 ? " | " : "") + GlobalData.rankString[i] + " " + GameData.levelTop3ScoreAndName[levelID - 1, i].Replace(",", " ");
+			string entry = GameData.levelTop3ScoreAndName[levelID - 1, i];
+			float entryTime;
+			lbRecords.text += (i > 0 ? " | " : "") + GlobalData.rankString[i] + " " + (recordTime(entry, out entryTime) ? entry.Replace(",", " ") : "-");
 		}
 		hidePause();
 		completePanel.SetActiveRecursively(true);
@@ -135,6 +137,11 @@ public class UIControlInPlay : MonoBehaviour {
 		if(isCareer && !gc.isFailed && !GameData.hasRate){
 			gc.showRate();
 		}
+	}
+	
+	// A record's time, the first of its "time,name,bike" fields; false for an empty slot.
+	static bool recordTime(string entry, out float time){
+		return float.TryParse(entry.Split(',')[0], NumberStyles.Float, CultureInfo.InvariantCulture, out time);
 	}
 	
 	public void onRetry(){

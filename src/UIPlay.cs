@@ -49,6 +49,8 @@ public class UIPlay : MonoBehaviour {
 	
 	public void init(){
 		hasHintBrake = false;
+		// A finger lifted while the screen was hidden never reached its button.
+		isAddSpeed = isReduceSpeed = isTurnLeft = isTurnRight = false;
 		hideStartTime();
 		lbOutFlag.gameObject.active = false;
 		lbAddTime.gameObject.active = false;

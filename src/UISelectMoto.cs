@@ -33,6 +33,7 @@ public class UISelectMoto : MonoBehaviour {
 
 	public void show(){
 		shownID = GlobalData.currentPlayerMotoID;
+		MotoShowManager.instance.showMoto(shownID);
 		refresh();
 		startHint();
 	}

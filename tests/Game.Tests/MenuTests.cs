@@ -275,6 +275,11 @@ public class MenuTests {
 		Assert.False(GameData.isMotoBuy[2]);
 		Assert.Equal(3000, GameData.currentMoney);
 		Assert.Equal(1, GlobalData.currentPlayerMotoID);
+		// back and in again: the garage shows the current bike, as the labels do
+		Host.Click(M.btPopWindowClose);
+		Host.Click(UIPublic.instance.btBack);
+		Host.ChooseCareerLevel(1);
+		Assert.Equal("moto02(Clone)", MotoShowManager.instance.currentMoto.name);
 		// the wait passes: the level rises when the menu starts, and the race uses it
 		GameData.setStartUpgradeTime(1, GameData.startUpgradeTime[1] - 120);
 		GameData.saveData();
@@ -333,6 +338,8 @@ public class MenuTests {
 		SaleBoot(now - 3600);
 		Host.Click(UIHomePage.instance.btSale);
 		Assert.StartsWith("2", M.txtSaleTime.text);
+		// the window ends with its panel closed
+		Host.Click(M.btSaleClose);
 		GameData.startSaleTime = now - 24 * 3600;
 		Host.Step();
 		Assert.False(M.salePanel.active || GameData.isOnSale || UIHomePage.instance.btSale.gameObject.active);
@@ -349,10 +356,13 @@ public class MenuTests {
 		Host.EnterMenu("Tester");
 		Host.TouchToContinue();
 		int money = GameData.currentMoney;
+		// a count reached in this launch is takeable when the panel opens
+		GameData.setHasMotoNum(2);
 		Host.Click(UIHomePage.instance.btAchievement);
 		Assert.Equal("Races completed 12/10", M.txtAchievements[0].text);
 		Assert.True(M.btTakeAchievements[0].gameObject.active);
 		Assert.False(M.btTakeAchievements[1].gameObject.active);
+		Assert.True(M.btTakeAchievements[2].gameObject.active);
 		Host.Click(M.btTakeAchievements[0]);
 		Assert.Equal(money + 500, GameData.currentMoney);
 		Assert.Equal(1, PlayerPrefs.GetInt("nextachievementget0"));

@@ -88,9 +88,13 @@ public class PlayTests {
 			Assert.Equal(0, bike.hasPassedLaps);
 			Assert.Equal(0, bike.hasPassedPoint);
 		}
-		Assert.Equal("2", UIPlay.instance.lbStartTime.text);
+		Assert.Equal("3", UIPlay.instance.lbStartTime.text);
 		Assert.False(UIPlay.instance.controlEnabled);
-		Assert.True(Host.RunUntil(() => gc.startRace, 3));
+		Assert.True(Host.RunUntil(() => gc.startRace, 3.1f));
+		// the throttle held across the line is let go
+		Assert.False(UIPlay.instance.isAddSpeed);
+		Host.Run(2);
+		Assert.Equal(0, gc.playerMoto.speed);
 		Start.NoExceptions();
 	}
 

@@ -97,7 +97,7 @@ public class RaceTests {
 			return Gc.startRace;
 		}, 10));
 		Assert.Equal(new[]{"3", "2", "1", "0"}, shown);
-		Assert.InRange(Time.time - first, 1.9f, 2.1f);
+		Assert.InRange(Time.time - first, 2.9f, 3.1f);
 		Assert.True(TurtorialManager.instance.isInTurtorial);
 		Assert.Equal(TurtorialType.HintAddSpeed, TurtorialManager.instance.currentTurtorial);
 		Assert.Equal(0, Time.timeScale);
@@ -464,6 +464,10 @@ public class RaceTests {
 	[Fact]
 	public void LevelRecordsKeptInOrderOfTimeAndShown(){
 		Go(7);
+		ToComplete(0);
+		Assert.EndsWith(" Tester moto01 | 2nd - | 3rd -", Screens.lbRecords.text);
+		Host.Click(Bt("btRetry"));
+		Assert.True(Host.RunUntil(() => Gc.startRace, 3.1f));
 		GameData.setLevelTopNameAndScore(7, 1, "0.01,Ann,moto03");
 		GameData.setLevelTopNameAndScore(7, 2, "99.00,Bob,moto02");
 		ToComplete(0);
@@ -512,7 +516,10 @@ public class RaceTests {
 		Assert.True(Host.Race(20));
 		Assert.False(Gc.isDetectSpeed);
 		Host.Click(Bt("btRetry"));
-		Assert.True(Host.RunUntil(() => Gc.hasComplete || TurtorialManager.instance.isInTurtorial, 30));
+		Assert.True(Host.RunUntil(() => {
+			Host.Press(UIPlay.instance.btAddSpeed, true);
+			return Gc.hasComplete || TurtorialManager.instance.isInTurtorial;
+		}, 30));
 		Assert.False(TurtorialManager.instance.isInTurtorial);
 		Start.NoExceptions();
 	}
