@@ -127,12 +127,12 @@ public class UIControlInMainMenu : MonoBehaviour {
 
 	public void showAchievement(){
 		achievementPanel.SetActiveRecursively(true);
-		AchievementData.getAchievementData();
 		refreshAchievement();
 	}
 
-	//每个成就的计数与下一目标，可领取时显示领取按钮
+	//每个成就的计数与下一目标，可领取时显示领取按钮（可领取的一级按当前计数重算）
 	void refreshAchievement(){
+		AchievementData.getAchievementData();
 		for(int i = 0; i < AchievementData.achievementNum; i++){
 			int next = GameData.nextAchievementGetIndex[i];
 			int[] targets = AchievementData.targets[i];
@@ -146,9 +146,8 @@ public class UIControlInMainMenu : MonoBehaviour {
 		int rung = GameData.nextAchievementGetIndex[id];
 		GameData.setMoney(GameData.currentMoney + AchievementData.rewards[id][rung]);
 		GameData.setNextAchievementGetIndex(id, rung + 1);
-		AchievementData.getAchievementData();
-		GameData.saveData();
 		refreshAchievement();
+		GameData.saveData();
 	}
 
 	public void hideAchievement(){
