@@ -164,6 +164,8 @@ public class GameData : MonoBehaviour {
 			// Each colour's key is read before the default colour is marked as bought, so a saved
 			// value is replaced, never left as it was.
 			readIsMotoColorBuy(i);
+		}
+		for(int i = 0; i < GlobalData.playerMotoNum - 5;i++){
 			// Marks moto i's default colour index as bought, for i up to motoNum - 6.
 			// setIsMotoColorBuy ignores an index outside its range. Its key must already exist, so
 			// the colour key loop has to run first.

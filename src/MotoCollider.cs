@@ -43,7 +43,7 @@ public class MotoCollider : MonoBehaviour {
 
 				//满足条件下，不管速度是多快，只要前轮着地就会crash，但如果AI，就不会crash
 				//必须检查车的角度是否已经翻过来了
-				if ((transform.eulerAngles.z < 90 && transform.eulerAngles.z > collideMaxAngle) || (transform.eulerAngles.z > 300 && transform.eulerAngles.z < 360 - collideMaxAngle)){
+				if ((transform.eulerAngles.z < 90 && transform.eulerAngles.z > collideMaxAngle) || (transform.eulerAngles.z > 270 && transform.eulerAngles.z < 360 - collideMaxAngle)){
 				//AI 不会出现crash
 					if (motoCtrl.isAI){
 						return;
@@ -67,15 +67,15 @@ public class MotoCollider : MonoBehaviour {
 					}
 					//改变出现crash的条件，如果没有crash，且不是道路则crash,如果超过crash的临界速度则crash
 					if (!motoCtrl.isCrash && collision.gameObject.layer != LayerMask.NameToLayer("Road")){
-						if (collision.gameObject.layer == LayerMask.NameToLayer("Moto") || 
+						if (motoCtrl.isAI && collision.gameObject.layer == LayerMask.NameToLayer("PlayerMoto") && motoCtrl.speed > GameController.instance.playerMoto.speed){
+							crash();
+						}else if (collision.gameObject.layer == LayerMask.NameToLayer("Moto") || 
 							collision.gameObject.layer == LayerMask.NameToLayer("PlayerMoto")){
 							//增加crash的角度检测
-							if ((transform.eulerAngles.z < 90 && transform.eulerAngles.z > collideMaxAngle) || (transform.eulerAngles.z > 300 && transform.eulerAngles.z < 360 - collideMaxAngle)){
+							if ((transform.eulerAngles.z < 90 && transform.eulerAngles.z > collideMaxAngle) || (transform.eulerAngles.z > 270 && transform.eulerAngles.z < 360 - collideMaxAngle)){
 								crash();
 							}
 						}else if(motoCtrl.speed > dangerSpeed){
-							crash();
-						}else if(motoCtrl.isAI && collision.gameObject.layer == LayerMask.NameToLayer("PlayerMoto") && motoCtrl.speed > GameController.instance.playerMoto.speed){
 							crash();
 						}
 					}
@@ -187,7 +187,7 @@ public class MotoCollider : MonoBehaviour {
 		// Keeps checking while the bike stays in contact, so tipping past the angle limit while
 		// still touching causes a crash.
 		if (isInCollision){
-			if ((transform.eulerAngles.z < 90 && transform.eulerAngles.z > collideMaxAngle) || (transform.eulerAngles.z > 300 && transform.eulerAngles.z < 360 - collideMaxAngle)){
+			if ((transform.eulerAngles.z < 90 && transform.eulerAngles.z > collideMaxAngle) || (transform.eulerAngles.z > 270 && transform.eulerAngles.z < 360 - collideMaxAngle)){
 				if (!motoCtrl.isCrash){
 					crash();
 				}

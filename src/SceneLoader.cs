@@ -90,7 +90,9 @@ public class SceneLoader : MonoBehaviour {
 		// A track with no light map gets one empty LightmapData slot, which clears any map left by
 		// a previous track.
 		if (TrackData.allTrack [trackID].lightMapName.Equals ("null")) {
-			LightmapSettings.lightmaps [0].lightmapFar = null;
+			if (LightmapSettings.lightmaps.Length > 0) {
+				LightmapSettings.lightmaps [0].lightmapFar = null;
+			}
 
 			for (int i=0; i<lightMapData.Length; i++) {
 				LightmapData tempData = new LightmapData ();

@@ -126,8 +126,8 @@ public class TurtorialManager : MonoBehaviour {
 			currentBt = UICareerMode.instance.btSelectTrack[0];
 			sethighLight2Button(currentBt);
 			UIButton NextBtn =UICareerMode.instance.NextBtn.GetComponent<UIButton>();
-			// Raises a second button, but currentBt still holds only the first one, so only that
-			// one is lowered again on exit.
+			// Raises a second button; currentBt holds only the first one, so the exit lowers this
+			// one by itself.
 			sethighLight2Button(NextBtn);
 			playAnimation(ojHighLight.animation,highLightShareAnim);
 			ojHighLight.gameObject.SetActiveRecursively(false);
@@ -230,6 +230,7 @@ public class TurtorialManager : MonoBehaviour {
 			}
 			if(UICareerMode.instance != null){
 				UICareerMode.instance.enableControl();
+				setBtNormal(UICareerMode.instance.NextBtn.GetComponent<UIButton>());
 			}
 			break;
 		case TurtorialType.HintStart:

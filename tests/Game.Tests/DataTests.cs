@@ -38,7 +38,12 @@ public class DataTests {
 
 	[Fact]
 	public void SavedGameDefaultsByDevice(){
-		Boot();
+		Start.Boot();
+		// bike 0's default paint is a colour with a higher index than its own
+		GlobalData.motoDefaultColorIndex[0] = 2;
+		Host.Step();
+		Assert.True(GameData.isMotoColorBuy[2]);
+		Assert.Equal(1, PlayerPrefs.GetInt("ismoto2colorbuy"));
 		Assert.Equal(10000, GameData.currentMoney);
 		Assert.True(GameData.isLevelUnlock[0] && !GameData.isLevelUnlock[1]);
 		Assert.True(GameData.isMotoBuy[0] && !GameData.isMotoBuy[1]);

@@ -79,6 +79,14 @@ public class RaceTests {
 		Assert.True(Host.RunUntil(() => !UIBikerShow.instance.gameObject.activeInHierarchy, 2.1f));
 		Assert.True(UIPlay.instance.lbStartTime.gameObject.activeInHierarchy);
 		Start.NoExceptions();
+
+		// a track with no light map, as the first race since the start
+		Start.Menu();
+		TrackData.allTrack[3].lightMapName = "null";
+		Host.ChooseQuickTrack(3);
+		Host.StartRace();
+		Assert.Null(LightmapSettings.lightmaps[0].lightmapFar);
+		Start.NoExceptions();
 	}
 
 	[Fact]
