@@ -200,7 +200,7 @@ public class SceneLoader : MonoBehaviour {
 				if(GameController.instance != null && GameController.instance.loadAI)
 				{
 					// The AI bike model is picked by slot (slot i uses bike i+1), not by aiMotoID.
-					aiMoto[i] = (GameObject)Instantiate (Resources.Load ("moto/" + MotoData.allMoto [i+1].name))as GameObject;
+					aiMoto[i] = Instantiate (Resources.Load ("moto/" + MotoData.allMoto [i+1].name)) as GameObject;
 
 					aiMoto[i].name = "AIMoto";
 
@@ -226,7 +226,7 @@ public class SceneLoader : MonoBehaviour {
 				}
 			}else  //is player
 			{
-				playerMoto = (GameObject)Instantiate (Resources.Load ("moto/" + MotoData.allMoto [playerMotoID].name))as GameObject;
+				playerMoto = Instantiate (Resources.Load ("moto/" + MotoData.allMoto [playerMotoID].name)) as GameObject;
 
 				playerMoto.name = "playerMoto";
 
@@ -269,7 +269,7 @@ public class SceneLoader : MonoBehaviour {
 
 	static void loadTrack(int trackID)
 	{
-		currentTrack = (GameObject)Instantiate (Resources.Load ("track/" + TrackData.allTrack [trackID].name))as GameObject;
+		currentTrack = Instantiate (Resources.Load ("track/" + TrackData.allTrack [trackID].name)) as GameObject;
 		currentTrack.transform.position = TrackData.allTrack [trackID].pos;
 		currentTrack.transform.eulerAngles = TrackData.allTrack [trackID].angle;
 	}
@@ -288,7 +288,7 @@ public class SceneLoader : MonoBehaviour {
 
 	static void	loadSkyBox(int trackID)
 	{
-		Texture skyMat = (Texture)Resources.Load("skyBox/"+ TrackData.allTrack [trackID].skyBoxName) as Texture;
+		Texture skyMat = Resources.Load("skyBox/"+ TrackData.allTrack [trackID].skyBoxName) as Texture;
 		GameObject sky = GameObject.Find ("sky");
 		if (sky != null) {
 			sky.renderer.sharedMaterial.mainTexture = skyMat;	

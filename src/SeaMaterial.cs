@@ -14,16 +14,16 @@ public class SeaMaterial : MonoBehaviour {
 		{
 			if(currentSea == SeaType.SeaAGT)
 			{
-				gameObject.renderer.material = (Material)Resources.Load("materials/sea_agt")as Material;
+				gameObject.renderer.material = Resources.Load("materials/sea_agt") as Material;
 			}else if(currentSea == SeaType.SeaMala)
 			{
-				gameObject.renderer.material = (Material)Resources.Load("materials/seaMala")as Material;
+				gameObject.renderer.material = Resources.Load("materials/seaMala") as Material;
 			}else{
-				gameObject.renderer.material = (Material)Resources.Load("materials/water_agt")as Material;
+				gameObject.renderer.material = Resources.Load("materials/water_agt") as Material;
 			}
 		}else
 		{
-			gameObject.renderer.material = (Material)Resources.Load("materials/commonSea")as Material;
+			gameObject.renderer.material = Resources.Load("materials/commonSea") as Material;
 		}
 
 		GameFuncShow.Instance.FuncShowLogic();

@@ -100,7 +100,7 @@ public class SmoothFollow : MonoBehaviour {
 	{
 		target = SceneLoader.playerMoto.transform;
 
-		myCtrl = ((Component)target).GetComponent<MotorController>();
+		myCtrl = target.GetComponent<MotorController>();
 
 		initPos ();
 
@@ -403,7 +403,7 @@ public class SmoothFollow : MonoBehaviour {
 
 
 		if (GameController.instance.testTrackLength) {
-			myCtrl = ((Component)target).GetComponent<MotorController>();
+			myCtrl = target.GetComponent<MotorController>();
 
 			initPos ();
 		}

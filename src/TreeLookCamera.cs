@@ -8,7 +8,7 @@ public class TreeLookCamera : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Caches Camera.main once. A camera switched after Start is not followed.
-		mainCamera = UnityEngine.Camera.main.transform;
+		mainCamera = Camera.main.transform;
 	}
 	
 	// Update is called once per frame
