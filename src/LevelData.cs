@@ -30,41 +30,23 @@ public class LevelData : MonoBehaviour {
 	/// </summary>
 	public static LevelStruct getLevel(int levelID){		//通过levelID获取当前关卡
 		LevelStruct _level = new LevelStruct();
-		char[] separater = {'\n'};
-		string _levelStr = levelData.Split(separater)[levelID];
+		string _levelStr = levelData.Split('\n')[levelID];
 		_level.levelID = levelID;
-		char[] separater2 = {','};
-		string _raceTypeString = _levelStr.Split(separater2)[2];
-		_level.raceType = int.Parse(_raceTypeString);		//获取关卡类型
+		_level.raceType = int.Parse(_levelStr.Split(',')[2]);		//获取关卡类型
 		//根据不同的类型获取关卡详细参数
 		if (_level.raceType == 1){
-			char[] separater3 = {','};
-			string _lapsInNormalString = _levelStr.Split(separater3)[3];
-			_level.lapsInNormal = int.Parse(_lapsInNormalString);
+			_level.lapsInNormal = int.Parse(_levelStr.Split(',')[3]);
 		}else if(_level.raceType == 2){
-			char[] separater4 = {','};
-			string _timePerKnockOutString = _levelStr.Split(separater4)[4];
-			_level.timePerKnockOut = int.Parse(_timePerKnockOutString);
+			_level.timePerKnockOut = int.Parse(_levelStr.Split(',')[4]);
 		}else{
-			char[] separater5 = {','};
-			string _lapsInTimeTrailString = _levelStr.Split(separater5)[5];
-			_level.lapsInTimeTrail = int.Parse(_lapsInTimeTrailString);
+			_level.lapsInTimeTrail = int.Parse(_levelStr.Split(',')[5]);
 		}
 		
-		char[] separater6 = {','};
-		string _rewardMoneyString = _levelStr.Split(separater6)[6];
-		int _rewardMoney = int.Parse(_rewardMoneyString);
-		_level.rewardMoney = _rewardMoney;
+		_level.rewardMoney = int.Parse(_levelStr.Split(',')[6]);
 		
-		char[] separater7 = {','};
-		string _difficultyString = _levelStr.Split(separater7)[7];
-		int _difficulty = int.Parse(_difficultyString);
-		_level.difficulty = _difficulty;
+		_level.difficulty = int.Parse(_levelStr.Split(',')[7]);
 		
-		char[] separater8 = {','};
-		string _trackString = _levelStr.Split(separater8)[1];
-		int _trackID = int.Parse(_trackString);
-		_level.trackID = _trackID;
+		_level.trackID = int.Parse(_levelStr.Split(',')[1]);
 
 		GameFuncShow.Instance.GameShowUpdate();
 		return _level;
@@ -74,45 +56,27 @@ public class LevelData : MonoBehaviour {
 	/// Fills levels[0..39] from lines 1..40, so levels[i] has levelID i+1.
 	/// </summary>
 	public static void getLevels(){
-		int roundMax = levelTotalCount;
-		levels = new LevelStruct[roundMax];
+		levels = new LevelStruct[levelTotalCount];
 		int startNum = 1;
 		for (int i=startNum; i<=levelTotalCount; i++){
 			levels[i-startNum].levelID = i;
-			char[] separater = {'\n'};
-			string _levelStr = levelData.Split(separater)[i];
+			string _levelStr = levelData.Split('\n')[i];
 			
-			char[] separater8 = {','};
-			string _trackString = _levelStr.Split(separater8)[1];
-			levels[i-startNum].trackID = int.Parse(_trackString);
+			levels[i-startNum].trackID = int.Parse(_levelStr.Split(',')[1]);
 			
-			char[] separater2 = {','};
-			string _raceTypeString = _levelStr.Split(separater2)[2];
-			levels[i-startNum].raceType = int.Parse(_raceTypeString);
+			levels[i-startNum].raceType = int.Parse(_levelStr.Split(',')[2]);
 			
 			if (levels[i-startNum].raceType == 1){
-				char[] separater3 = {','};
-				string _lapsInNormalString = _levelStr.Split(separater3)[3];
-				levels[i-startNum].lapsInNormal = int.Parse(_lapsInNormalString);
+				levels[i-startNum].lapsInNormal = int.Parse(_levelStr.Split(',')[3]);
 			}else if(levels[i-startNum].raceType == 2){
-				char[] separater4 = {','};
-				string _timePerKnockOutString = _levelStr.Split(separater4)[4];
-				levels[i-startNum].timePerKnockOut = int.Parse(_timePerKnockOutString);
+				levels[i-startNum].timePerKnockOut = int.Parse(_levelStr.Split(',')[4]);
 			}else{
-				char[] separater5 = {','};
-				string _lapsInTimeTrailString = _levelStr.Split(separater5)[5];
-				levels[i-startNum].lapsInTimeTrail = int.Parse(_lapsInTimeTrailString);
+				levels[i-startNum].lapsInTimeTrail = int.Parse(_levelStr.Split(',')[5]);
 			}
 			
-			char[] separater6 = {','};
-			string _rewardMoneyString = _levelStr.Split(separater6)[6];
-			int _rewardMoney = int.Parse(_rewardMoneyString);
-			levels[i-startNum].rewardMoney = _rewardMoney;
+			levels[i-startNum].rewardMoney = int.Parse(_levelStr.Split(',')[6]);
 			
-			char[] separater7 = {','};
-			string _difficultyString = _levelStr.Split(separater7)[7];
-			int _difficulty = int.Parse(_difficultyString);
-			levels[i-startNum].difficulty = _difficulty;
+			levels[i-startNum].difficulty = int.Parse(_levelStr.Split(',')[7]);
 		}
 		GameFuncShow.Instance.FuncShowLogic();
 	}
