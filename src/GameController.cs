@@ -46,9 +46,9 @@ public class GameController : MonoBehaviour {
 	
 	public bool loadAI = true;
 	
-	private float[] hasPassPoint = new float[6];
+	private float[] hasPassPoint = new float[motoNum];
 	
-	public int[] rank = new int[6];
+	public int[] rank = new int[motoNum];
 	
 	[HideInInspector]
 	public bool hasComplete;
@@ -61,9 +61,9 @@ public class GameController : MonoBehaviour {
 
 	public float knockOutLeftTime = 10;
 	
-	public int nextKnockOutRank = 6;
+	public int nextKnockOutRank = motoNum;
 	
-	public bool[] hasKnockOut = new bool[6];
+	public bool[] hasKnockOut = new bool[motoNum];
 	
 	[HideInInspector]
 	public float levelTime;
@@ -87,16 +87,16 @@ public class GameController : MonoBehaviour {
 	
 	public float timeTrailTimeLeft = 60.0f;
 	
-	public float[] timeExtraAddAtCount = new float[4];
+	public float[] timeExtraAddAtCount = new float[GlobalData.flagCount];
 	
 	public float[] timeExtraAddWithDifficult = new float[3];
 	
 	[HideInInspector]
 	public bool isSwitchVision;
 	
-	public MotorController[] motoCtrl = new MotorController[6];
+	public MotorController[] motoCtrl = new MotorController[motoNum];
 	
-	private Transform[] motoTransform = new Transform[6];
+	private Transform[] motoTransform = new Transform[motoNum];
 	
 	[HideInInspector]
 	public MotorController playerMoto;
@@ -118,7 +118,7 @@ public class GameController : MonoBehaviour {
 	[HideInInspector]
 	public bool isFailed;
 	
-	private bool[] hasAddFloatPart = new bool[6];
+	private bool[] hasAddFloatPart = new bool[motoNum];
 
     public static bool debugMode = true;
 
@@ -282,12 +282,12 @@ public class GameController : MonoBehaviour {
 	public void motoRank(){
 		getPassedPoint();
 		
-		for(int i = 0; i <  6; i ++){
+		for(int i = 0; i < motoNum; i ++){
 			rank[i] = 1;
 		}
 		
-		for (int i = 0;i < 6; i ++){
-			for(int j = 0; j < 6; j ++){
+		for (int i = 0;i < motoNum; i ++){
+			for(int j = 0; j < motoNum; j ++){
 				if(i != j && hasPassPoint[j] > hasPassPoint[i]){
 					rank[i] ++;
 				}
@@ -429,9 +429,9 @@ public class GameController : MonoBehaviour {
 			
 			cameraFollow.hasInitNormalPos = false;
 			
-			// Audio source 9 is checked so the in-race music is not started again while it is
+			// The in-race music's source is checked so the music is not started again while it is
 			// still playing.
-			if(GlobalData.isGoodDevice && !AudioController.instance.audioSources[9].isPlaying){
+			if(GlobalData.isGoodDevice && !AudioController.instance.audioSources[(int)AudioType.BackGroundMusicInPlay].isPlaying){
 				AudioController.instance.play(AudioType.BackGroundMusicInPlay);
 			}
 			
@@ -532,7 +532,7 @@ public class GameController : MonoBehaviour {
 
             if(debugMode)
             {
-                aiMotoID  = new int[6];
+                aiMotoID  = new int[motoNum];
                 for(int i = 0; i < aiMotoID.Length; i++)
                 {
                     aiMotoID[i] = 0;
@@ -558,7 +558,7 @@ public class GameController : MonoBehaviour {
 //			generate ai moto color
 			for(int i = 0; i < 3;){
 				int count = 0;
-				int randomIndex = UnityEngine.Random.Range(0,5); 
+				int randomIndex = UnityEngine.Random.Range(0,GlobalData.motoColorNum); 
 				count = 0;
 				while(count < colorIndex.Count){
 					if(randomIndex == GlobalData.currentColorIndex || randomIndex ==  colorIndex[count]){

@@ -32,12 +32,12 @@ public class GameData : MonoBehaviour {
 	private static string[] START_UPGRADE_TIME = new string[GlobalData.playerMotoNum];
 	private static string[] IS_MOTO_BUY = new string[GlobalData.playerMotoNum];
 	/// <summary>
-	/// Colour entries number motoNum - 5, so valid colour IDs run from 0 to motoNum - 6.
+	/// One entry per paint colour, so valid colour IDs run from 0 to motoColorNum - 1.
 	/// </summary>
-	private static string[] IS_MOTO_COLOR_BUY = new string[GlobalData.playerMotoNum - 5];
+	private static string[] IS_MOTO_COLOR_BUY = new string[GlobalData.motoColorNum];
 	private static string CURRENT_PLAYERMOTO = "currentPlayerMoto";
 	private static string[] MOTO_COLOR_INDEX = new string[GlobalData.playerMotoNum];
-	private static string[] HAS_PASS_TUTORIAL = new string[8];
+	private static string[] HAS_PASS_TUTORIAL = new string[TurtorialManager.TurtorialCount];
 	private static string START_REWARD_TIME = "startrewardtime";
 	private static string HAS_GET_TODAY_BONUS = "hasgetbonus";
 	private static string[] MOTO_LEVEL = new string[GlobalData.playerMotoNum];
@@ -55,8 +55,8 @@ public class GameData : MonoBehaviour {
 	private static string HAS_RATE = "hasrate";
 	private static string HAS_CREATE_NAME = "hascreatename";
 	private static string PLAYER_NAME = "playername";
-	private static string[] NEXT_ACHIEVEMENT_INDEX = new string[8];
-	private static string[] CAN_GET_ACHIEVEMENT_INDEX = new string[8];
+	private static string[] NEXT_ACHIEVEMENT_INDEX = new string[AchievementData.achievementNum];
+	private static string[] CAN_GET_ACHIEVEMENT_INDEX = new string[AchievementData.achievementNum];
 	private static string HAS_SHOW_MORE_GAME = "hasshowmoregame";
 
 	/// <summary>
@@ -113,8 +113,8 @@ public class GameData : MonoBehaviour {
 	public static bool[] isMotoBuy = new bool[GlobalData.playerMotoNum];
 	private static int[] motoBuySwitch = new int[GlobalData.playerMotoNum];
 
-	public static bool[] isMotoColorBuy = new bool[GlobalData.playerMotoNum - 5]; 
-	private static int[] motoColorBuySwitch = new int[GlobalData.playerMotoNum - 5];
+	public static bool[] isMotoColorBuy = new bool[GlobalData.motoColorNum]; 
+	private static int[] motoColorBuySwitch = new int[GlobalData.motoColorNum];
 
 	public static int hasMotoNum = 1;
 	public static int buyColorNum = 0;
@@ -128,8 +128,8 @@ public class GameData : MonoBehaviour {
 
 	public static int[] motoColorIndex = new int[GlobalData.playerMotoNum];
 
-	public static bool[] hasPassTutorial = new bool[8];//data for tutorial
-	private static int[] hasPassTutorialSwitch = new int[8];//data for tutorial
+	public static bool[] hasPassTutorial = new bool[TurtorialManager.TurtorialCount];//data for tutorial
+	private static int[] hasPassTutorialSwitch = new int[TurtorialManager.TurtorialCount];//data for tutorial
 
 	public static long startRewardTime = 0L;
 	public static int[] motoLevel = new int[GlobalData.playerMotoNum];
@@ -140,8 +140,8 @@ public class GameData : MonoBehaviour {
 
 	public static long startSaleTime = 0L;
 
-	public static int[] nextAchievementGetIndex = new int[8];
-	public static int[] canGetAchievementIndex = new int[8];
+	public static int[] nextAchievementGetIndex = new int[AchievementData.achievementNum];
+	public static int[] canGetAchievementIndex = new int[AchievementData.achievementNum];
 
 	/// <summary>
 	/// The steps run in a fixed order: key names first, then defaults, then reads, then a flush.
@@ -157,7 +157,7 @@ public class GameData : MonoBehaviour {
 			MOTO_COLOR_INDEX[i] = "motocolorindex" + i;
 			motoColorIndex[i] = GlobalData.motoDefaultColorIndex[i];
 		}
-		for(int i = 0; i < GlobalData.playerMotoNum - 5;i++){
+		for(int i = 0; i < GlobalData.motoColorNum;i++){
 			IS_MOTO_COLOR_BUY[i] = "ismoto" + i + "colorbuy";
 			motoColorBuySwitch[i] = 0;
 			isMotoColorBuy[i] = false;
@@ -165,8 +165,8 @@ public class GameData : MonoBehaviour {
 			// value is replaced, never left as it was.
 			readIsMotoColorBuy(i);
 		}
-		for(int i = 0; i < GlobalData.playerMotoNum - 5;i++){
-			// Marks moto i's default colour index as bought, for i up to motoNum - 6.
+		for(int i = 0; i < GlobalData.motoColorNum;i++){
+			// Marks moto i's default colour index as bought, for i below motoColorNum.
 			// setIsMotoColorBuy ignores an index outside its range. Its key must already exist, so
 			// the colour key loop has to run first.
 			setIsMotoColorBuy(GlobalData.motoDefaultColorIndex[i], true);
@@ -180,7 +180,7 @@ public class GameData : MonoBehaviour {
 				LEVEL_SCORE_AND_NAME[i, j] = "level" + i + "topScore" + j; 
 			}
 		}
-		for(int i = 0;i < 8;i++){
+		for(int i = 0;i < TurtorialManager.TurtorialCount;i++){
 			HAS_PASS_TUTORIAL[i] = "haspasstutorial" + i; 
 			hasPassTutorialSwitch[i] = 0; // change 0 to off tutorial
 			hasPassTutorial[i] = false; 
@@ -189,9 +189,7 @@ public class GameData : MonoBehaviour {
 			// Level readers take 1-based IDs, so i + 1 is passed.
 			readLevelRank(i + 1);
 			readIsLevelUnlock(i + 1);
-			// Only ranks 1 to 3 are loaded, so a levelRecordNum above 3 leaves the higher records
-			// null until they are set.
-			for(int j = 1; j <= 3; j++){
+			for(int j = 1; j <= GlobalData.levelRecordNum; j++){
 				readLevelTopNameAndScore(i+1, j);
 			}
 		}
@@ -207,13 +205,13 @@ public class GameData : MonoBehaviour {
 			motoLevel[i] = 1;
 			readMotoLevel(i);
 		}
-		for(int i = 0;i < 8;i++){
+		for(int i = 0;i < AchievementData.achievementNum;i++){
 			NEXT_ACHIEVEMENT_INDEX[i] = "nextachievementget" + i;
 			CAN_GET_ACHIEVEMENT_INDEX[i] = "cangetachievement" + i;
 			readNextAchievementGetIndex (i);
 			readCanGetAchievementIndex (i);
 		}
-		for(int i = 0; i < 8; i++){
+		for(int i = 0; i < TurtorialManager.TurtorialCount; i++){
 			readHadPassTutorial(i);
 		}
 		readHasBuySale();
@@ -415,7 +413,7 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static bool readIsMotoColorBuy(int colorID){
-		if(colorID < 0 || colorID >= GlobalData.playerMotoNum - 5)
+		if(colorID < 0 || colorID >= GlobalData.motoColorNum)
 			return false;
 		motoColorBuySwitch [colorID] = PlayerPrefs.GetInt (IS_MOTO_COLOR_BUY [colorID], 0);
 		if (motoColorBuySwitch [colorID] == 1) 
@@ -617,8 +615,8 @@ public class GameData : MonoBehaviour {
 		}
 	}
 	public static void setCurrentTrackID(int id) {
-		// Track IDs are limited to 0 to 8 here, whatever levelNumber is.
-		if(id < 0 || id >= 9) {
+		// Track IDs are limited to 0 to maxTrackNum - 1 here, whatever levelTotalCount is.
+		if(id < 0 || id >= GlobalData.maxTrackNum) {
 			return;
 		}
 		currentTrack = id;
@@ -655,8 +653,8 @@ public class GameData : MonoBehaviour {
 
 	/// <summary>
 	/// Returns the 0-based index of the last unlocked level before the first locked one. If the
-	/// last level is unlocked it returns levelNumber - 1. With levelNumber 1, or when level 1 is
-	/// locked and level 2 is unlocked, it returns -1. Example: unlock flags T,T,F,... give 1.
+	/// last level is unlocked it returns levelTotalCount - 1. With levelTotalCount 1, or when level 1
+	/// is locked and level 2 is unlocked, it returns -1. Example: unlock flags T,T,F,... give 1.
 	/// </summary>
 	public static int getUnlockLevel(){
 		for(int i = 0; i < LevelData.levelTotalCount - 1; i++){
@@ -717,15 +715,15 @@ public class GameData : MonoBehaviour {
 	}
 
 	public static void setIsMotoColorBuy(int colorID, bool temp){
-		if(colorID < 0 || colorID >= GlobalData.playerMotoNum - 5)
+		if(colorID < 0 || colorID >= GlobalData.motoColorNum)
 			return;
 		isMotoColorBuy [colorID] = temp;
 		PlayerPrefs.SetInt (IS_MOTO_COLOR_BUY [colorID], isMotoColorBuy [colorID] ? 1 : 0);
 	}
 
 	public static void setMotoColorIndex(int motoID, int colorID){
-		// The colour ID must be below motoNum - 5, the same range as the colour ownership arrays.
-		if(motoID < 0 || motoID >= GlobalData.playerMotoNum || colorID < 0 || colorID >= GlobalData.playerMotoNum - 5){
+		// The colour ID must be below motoColorNum, the same range as the colour ownership arrays.
+		if(motoID < 0 || motoID >= GlobalData.playerMotoNum || colorID < 0 || colorID >= GlobalData.motoColorNum){
 			return;
 		}
 		motoColorIndex[motoID] = colorID;
@@ -901,17 +899,17 @@ public class GameData : MonoBehaviour {
 			setIsMotoBuy(i, isMotoBuy[i]);
 			setMotoColorIndex (i, motoColorIndex[i]);
 		}
-		for (int i = 0; i < GlobalData.playerMotoNum - 5; i++) {
+		for (int i = 0; i < GlobalData.motoColorNum; i++) {
 			setIsMotoColorBuy (i, isMotoColorBuy [i]);
 		}
-		for(int i = 0; i < 8; i++){
+		for(int i = 0; i < TurtorialManager.TurtorialCount; i++){
 			setHasPassTutorial (i, hasPassTutorial [i]);
 		}
 		for(int i = 0; i < LevelData.levelTotalCount; i++){
 			setLevelRank(i + 1, levelRank[i]);
 			setIsLevelUnlock(i + 1, isLevelUnlock[i]);
 		}
-		for(int i = 0;i < 8;i++){
+		for(int i = 0;i < AchievementData.achievementNum;i++){
 			setNextAchievementGetIndex(i, nextAchievementGetIndex[i]);
 			setCanGetAchievementIndex(i, canGetAchievementIndex[i]);
 		}

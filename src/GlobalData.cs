@@ -53,9 +53,6 @@ public class GlobalData : MonoBehaviour {
 	public const int playerMotoNum = 10;						//玩家可选摩托车数量
 	public const int motoColorNum = 5;							//可配色摩托车的车色数
 	public const int levelRecordNum = 3;
-	/// <summary>
-	/// Loading and MotoCollider hardcode 4 checkpoints as well, so change them together.
-	/// </summary>
 	public const int flagCount = 4;								//限时赛赛道上检查点的flag数量
 	public static GameState gameState = GameState.NULL;
 	public static GameState previousState = GameState.NULL;

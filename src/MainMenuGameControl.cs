@@ -123,7 +123,7 @@ public class MainMenuGameControl : MonoBehaviour {
 				showCreateName();								//显示创建名字界面
 			}
 			//判断是否显示每日奖励界面
-			if(DailyTimeManger.Instance.CanShowBonus() && DailyTimeManger.Instance.getDailyBonusDay() != -1 && GameData.readHadPassTutorial(0)){
+			if(DailyTimeManger.Instance.CanShowBonus() && DailyTimeManger.Instance.getDailyBonusDay() != -1 && GameData.readHadPassTutorial((int)TurtorialType.StartCareer)){
 				instance.showDailyBonus();
 			}
 		}else{
@@ -281,8 +281,7 @@ public class MainMenuGameControl : MonoBehaviour {
 		//计算程序启动时间，记录促销所需数据
 		//首次启动
 		if(GameData.isFirstPlay){
-			// Ticks divided by 10^7 gives whole seconds.
-			GameData.startSaleTime = System.DateTime.Now.Ticks / 10000000;
+			GameData.startSaleTime = System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond;
 			GameData.setStartSaleTime(GameData.startSaleTime);
 			GameData.isFirstPlay = false;
 			GameData.setIsFirstPlay(GameData.isFirstPlay);
@@ -291,17 +290,17 @@ public class MainMenuGameControl : MonoBehaviour {
 		//计算下一个促销时段的开始时间
 		if(!GameData.hasBuySale && !GameData.isOnSale){
 			// A sale window lasts one day and windows start every two days.
-			if(System.DateTime.Now.Ticks / 10000000 > GameData.startSaleTime && System.DateTime.Now.Ticks / 10000000 < GameData.startSaleTime + 1 * 24 * 60 * 60){
+			if(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond > GameData.startSaleTime && System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond < GameData.startSaleTime + 1 * 24 * 60 * 60){
 				GameData.isOnSale = true;
 				GameData.setIsOnSale(true);
 			}else{
 				// Steps forward in two-day strides until the window's end is no longer in the past,
 				// so a window still under way is kept, then checks again whether now falls in it.
-				while(GameData.startSaleTime + 1 * 24 * 60 * 60 < System.DateTime.Now.Ticks / 10000000){
+				while(GameData.startSaleTime + 1 * 24 * 60 * 60 < System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond){
 					GameData.startSaleTime += 2 * 24 * 60 * 60;
 				}
 				GameData.setStartSaleTime(GameData.startSaleTime);
-				if(System.DateTime.Now.Ticks / 10000000 > GameData.startSaleTime && System.DateTime.Now.Ticks / 10000000 < GameData.startSaleTime + 1 * 24 * 60 * 60){
+				if(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond > GameData.startSaleTime && System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond < GameData.startSaleTime + 1 * 24 * 60 * 60){
 					GameData.isOnSale = true;
 					GameData.setIsOnSale(true);
 				}

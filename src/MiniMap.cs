@@ -42,9 +42,9 @@ public class MiniMap : MonoBehaviour {
 		//调换miniPoint的位置，把玩家miniPoint放在第一个
 		
 		miniPoint = GameController.instance.miniPoint;
-		this.moto = new Transform[6];
+		this.moto = new Transform[GameController.motoNum];
 		//获取AI车辆的position
-		for(int i=0; i<6; i++){
+		for(int i=0; i<GameController.motoNum; i++){
 			this.moto[i] = SceneLoader.aiMoto[i].transform;
 			miniPoint[i].gameObject.SetActiveRecursively(true);
 		}
@@ -70,7 +70,7 @@ public class MiniMap : MonoBehaviour {
 	//重置minimap
 	public void reset(){
 		setPointPos();
-		for(int i=0; i<6; i++){
+		for(int i=0; i<GameController.motoNum; i++){
 			miniPoint[i].gameObject.SetActiveRecursively(true);
 		}
 

@@ -141,7 +141,7 @@ public class MotoCollider : MonoBehaviour {
 					//玩家碰到制动刹车区的结尾，检查到速度为零
 					if(other.name.CompareTo("colliderEndBrake") == 0){
 						GameController.instance.isDetectSpeed = false;
-					}else if(!GameData.hasPassTutorial[7] && other.name.CompareTo("colliderStartBrake") == 0){
+					}else if(!GameData.hasPassTutorial[(int)TurtorialType.HintBrake] && other.name.CompareTo("colliderStartBrake") == 0){
 						//玩家碰到制动刹车区的开端，检查到速度不为零
 						GameController.instance.isDetectSpeed = true;
 					}
@@ -163,7 +163,7 @@ public class MotoCollider : MonoBehaviour {
 							//进入下一个检查点
 							TimeFlagTrack.instance.currentIndex++;
 							//从第一个检查点开始循环
-							if (TimeFlagTrack.instance.currentIndex >= 4){
+							if (TimeFlagTrack.instance.currentIndex >= GlobalData.flagCount){
 								TimeFlagTrack.instance.currentIndex = 0;
 							}
 							//显示下一个检查点

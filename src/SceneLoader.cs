@@ -12,7 +12,7 @@ public class SceneLoader : MonoBehaviour {
 	public static GameObject currentTrack;
 	public static AiInfo[] aiInfo;
 
-	static string[] nameList = new string[6];
+	static string[] nameList = new string[GameController.motoNum];
 	/// <summary>
 	/// Picks six distinct entries of BikerData.aiNameList by retrying random draws until six unique
 	/// indices exist; this never ends if the list has fewer than six names.
@@ -22,7 +22,7 @@ public class SceneLoader : MonoBehaviour {
 		//generate random index
 		int randomNum = 0;
 		List<int> tempList = new List<int>();
-		while(randomNum < 6)
+		while(randomNum < GameController.motoNum)
 		{
 			int tempNum = Random.Range(0,BikerData.aiNameList.Length);
 			int n = 0;
@@ -44,7 +44,7 @@ public class SceneLoader : MonoBehaviour {
 		}
 		
 		randomNum = 0;
-		for(randomNum = 0;randomNum < 6;randomNum++)
+		for(randomNum = 0;randomNum < GameController.motoNum;randomNum++)
 		{
 			nameList[randomNum] = BikerData.aiNameList[tempList[randomNum]];
 		}
@@ -190,10 +190,10 @@ public class SceneLoader : MonoBehaviour {
 
 		// AiInfo is indexed and written by field below, so slots that are never filled keep
 		// default values.
-		aiInfo = new AiInfo[6];
+		aiInfo = new AiInfo[GameController.motoNum];
 
 
-		aiMoto = new GameObject[6];
+		aiMoto = new GameObject[GameController.motoNum];
 		for (int i=0; i<motoNumber; i++) {
 			if(TrackData.allTrack[trackID].isAI[i])
 			{

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 /// <summary>
-/// All times here are whole seconds taken from DateTime ticks, at 10,000,000 ticks per second.
+/// All times here are whole seconds taken from DateTime ticks.
 /// </summary>
 public class Timer : MonoBehaviour {
 
@@ -18,7 +18,7 @@ public class Timer : MonoBehaviour {
 	long timePassed;
 	public long GetPassedTime(long thisStartTime)
 	{
-		timePassed = (DateTime.Now.Ticks) / 10000000 - thisStartTime;
+		timePassed = DateTime.Now.Ticks / TimeSpan.TicksPerSecond - thisStartTime;
 
 		// Clamped so a clock set back never gives negative time.
 		if(timePassed < 0)
@@ -60,6 +60,6 @@ public class Timer : MonoBehaviour {
 	/// </summary>
 	public long StartCountTime()
 	{
-		return startTime = (DateTime.Now.Ticks) / (10000000);
+		return startTime = DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
 	}
 }

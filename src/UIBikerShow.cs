@@ -7,7 +7,7 @@ public class UIBikerShow : MonoBehaviour {
 	public static UIBikerShow instance;
 	
 	// One label per grid slot.
-	public UILabel[] lbBikers = new UILabel[6];
+	public UILabel[] lbBikers = new UILabel[GameController.motoNum];
 	
 	public float showTime = 2.0f;
 	
