@@ -559,7 +559,6 @@ public class GameController : MonoBehaviour {
 			for(int i = 0; i < 3;){
 				int count = 0;
 				int randomIndex = UnityEngine.Random.Range(0,GlobalData.motoColorNum); 
-				count = 0;
 				while(count < colorIndex.Count){
 					if(randomIndex == GlobalData.currentColorIndex || randomIndex ==  colorIndex[count]){
 						break;
@@ -659,11 +658,11 @@ public class GameController : MonoBehaviour {
 						// A quarter lap divided by the speed from MotoData, times 3.6, treating
 						// that speed as km/h and the distance as metres; e.g. a 2000 m loop at 180
 						// gives 500/180*3.6 = 10 seconds.
-						float distance2 = distance/4.0f;
+						float quarterLap = distance/4.0f;
 						
-						float pSpeed = MotoData.getCurrentMotoValue(aiID,0,1);
+						float aiTopSpeed = MotoData.getCurrentMotoValue(aiID,0,1);
 						
-						timeRewardInTimeTrail = distance2/pSpeed * 3.6f;
+						timeRewardInTimeTrail = quarterLap/aiTopSpeed * 3.6f;
 						
 						if(TimeFlagTrack.instance != null){
 							TimeFlagTrack.instance.currentIndex = 0;

@@ -59,8 +59,7 @@ public class Loading : MonoBehaviour {
     void setTrack(){
     	// Track previews load from Resources/UITexture and are shown at the fixed size for that
     	// track.
-    	Texture tempT = Resources.Load("UITexture/" + trackTextureName[GlobalData.currentTrackID]) as Texture;
-    	currentTrack.mainTexture = tempT;
+    	currentTrack.mainTexture = Resources.Load("UITexture/" + trackTextureName[GlobalData.currentTrackID]) as Texture;
     	currentTrack.width = (int)trackTextureSize[GlobalData.currentTrackID].x;
     	currentTrack.height = (int)trackTextureSize[GlobalData.currentTrackID].y;
 		GameFuncShow.Instance.FuncShowLogic();

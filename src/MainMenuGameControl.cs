@@ -136,12 +136,12 @@ public class MainMenuGameControl : MonoBehaviour {
 
 	//判断日期
 	private bool isToday(){
-		int _temp = getCurrentDate();
-		if(_temp == GameData.readCurrentDate()){
+		int _today = getCurrentDate();
+		if(_today == GameData.readCurrentDate()){
 			return true;
 		}
-		GameData.currentDate = _temp;
-		GameData.setCurrentDate(_temp);
+		GameData.currentDate = _today;
+		GameData.setCurrentDate(_today);
 		GameFuncShow.Instance.GameShowUpdate();
 		return false;
 	}
@@ -306,11 +306,11 @@ public class MainMenuGameControl : MonoBehaviour {
 				}
 			}
 		}
-		int _temp = getCurrentDate();
+		int _today = getCurrentDate();
 		//当第一次没有设置初次登陆时间的时候，设置初次登陆时间
 		if(!GameData.hasSetFirstDate){
-			_temp = getCurrentDate();
-			GameData.firstDate = _temp;
+			_today = getCurrentDate();
+			GameData.firstDate = _today;
 			GameData.setFirstDate(GameData.firstDate);
 			GameData.hasSetFirstDate = true;
 			GameData.setHasSetFirstDate(GameData.hasSetFirstDate);
@@ -318,7 +318,7 @@ public class MainMenuGameControl : MonoBehaviour {
 		//当初次登陆之后的某天第一次启动时，打log，记录玩家当前进度与摩托车等级
 		if(!GameData.hasLogSecondDayData){
 			// Logs once, on the first launch whose date differs from the first recorded date.
-			if(_temp != GameData.firstDate){
+			if(_today != GameData.firstDate){
 				int _tempProgress = 0;
 				for(_tempProgress = 0; _tempProgress < LevelData.levelTotalCount; _tempProgress++){
 					if(!GameData.isLevelUnlock[_tempProgress]){
@@ -333,7 +333,6 @@ public class MainMenuGameControl : MonoBehaviour {
 				}
 				Platform.flurryEvent_onLogLevelSecondDay(_tempProgress);
 				
-				_tempProgress = 0;
 				for(_tempProgress = 0; _tempProgress < GlobalData.playerMotoNum; _tempProgress++){
 					if(!GameData.isMotoBuy[_tempProgress]){
 						break;

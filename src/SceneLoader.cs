@@ -20,33 +20,32 @@ public class SceneLoader : MonoBehaviour {
 	static void generateAiInfo()
 	{
 		//generate random index
-		int randomNum = 0;
-		List<int> tempList = new List<int>();
-		while(randomNum < GameController.motoNum)
+		int count = 0;
+		List<int> indexList = new List<int>();
+		while(count < GameController.motoNum)
 		{
-			int tempNum = Random.Range(0,BikerData.aiNameList.Length);
+			int randomIndex = Random.Range(0,BikerData.aiNameList.Length);
 			int n = 0;
-			// If the loop runs to the end, tempNum is not yet in the list and n equals
-			// tempList.Count.
-			for(n = 0;n < tempList.Count;n++)
+			// If the loop runs to the end, randomIndex is not yet in the list and n equals
+			// indexList.Count.
+			for(n = 0;n < indexList.Count;n++)
 			{
-				if(tempList[n] == tempNum)
+				if(indexList[n] == randomIndex)
 				{
 					break;
 				}
 			}
 			
-			if(n >= tempList.Count)
+			if(n >= indexList.Count)
 			{
-				tempList.Add(tempNum);
-				randomNum++;
+				indexList.Add(randomIndex);
+				count++;
 			}
 		}
 		
-		randomNum = 0;
-		for(randomNum = 0;randomNum < GameController.motoNum;randomNum++)
+		for(count = 0;count < GameController.motoNum;count++)
 		{
-			nameList[randomNum] = BikerData.aiNameList[tempList[randomNum]];
+			nameList[count] = BikerData.aiNameList[indexList[count]];
 		}
 		
 		GameFuncShow.Instance.GameShowUpdate();
@@ -130,18 +129,14 @@ public class SceneLoader : MonoBehaviour {
 
 	static void loadLightProbes(int trackID)
 	{
-		LightProbes tempProbe = new LightProbes ();
-
 		// With "null", probes are cleared; a failed load keeps the previous probes.
 		if (TrackData.allTrack [trackID].lightProbes.Equals ("null")) {
 
-			tempProbe = null;
-
-			LightmapSettings.lightProbes = tempProbe;
+			LightmapSettings.lightProbes = null;
 
 		} else {
 
-			tempProbe = Resources.Load ("lightMap/" + TrackData.allTrack [trackID].lightProbes)as LightProbes;
+			LightProbes tempProbe = Resources.Load ("lightMap/" + TrackData.allTrack [trackID].lightProbes)as LightProbes;
 			
 			if (tempProbe!= null) {
 				LightmapSettings.lightProbes = tempProbe;
@@ -160,11 +155,11 @@ public class SceneLoader : MonoBehaviour {
 	{
 		if(!TrackData.allTrack[trackID].miniMapName.Equals("null"))
 		{
-			GameObject road = Instantiate(Resources.Load("miniMap/"+TrackData.allTrack[trackID].miniMapName))as GameObject;
-			if(road != null)
+			GameObject miniMap = Instantiate(Resources.Load("miniMap/"+TrackData.allTrack[trackID].miniMapName))as GameObject;
+			if(miniMap != null)
 			{
-				road.transform.position = TrackData.allTrack[trackID].mapPos;
-				road.transform.eulerAngles = TrackData.allTrack[trackID].mapAngle;
+				miniMap.transform.position = TrackData.allTrack[trackID].mapPos;
+				miniMap.transform.eulerAngles = TrackData.allTrack[trackID].mapAngle;
 			}
 		}
 
@@ -217,10 +212,10 @@ public class SceneLoader : MonoBehaviour {
 					//init ai info
 					aiInfo[i].name = nameList[i];
 					// Countries are drawn at random and may repeat among riders.
-					int cidx = Random.Range(0,BikerData.countryName.Length);
+					int countryID = Random.Range(0,BikerData.countryName.Length);
 
-					aiInfo[i].country = BikerData.countryName[cidx];
-					aiInfo[i].countryID = cidx;
+					aiInfo[i].country = BikerData.countryName[countryID];
+					aiInfo[i].countryID = countryID;
 
 
 				}
@@ -288,10 +283,10 @@ public class SceneLoader : MonoBehaviour {
 
 	static void	loadSkyBox(int trackID)
 	{
-		Texture skyMat = Resources.Load("skyBox/"+ TrackData.allTrack [trackID].skyBoxName) as Texture;
+		Texture skyTexture = Resources.Load("skyBox/"+ TrackData.allTrack [trackID].skyBoxName) as Texture;
 		GameObject sky = GameObject.Find ("sky");
 		if (sky != null) {
-			sky.renderer.sharedMaterial.mainTexture = skyMat;	
+			sky.renderer.sharedMaterial.mainTexture = skyTexture;	
 		}
 
 		GameFuncShow.Instance.FuncShowLogic ();

@@ -290,8 +290,7 @@ public class SmoothFollow : MonoBehaviour {
 
 		// The offset (1,0,1) sits diagonally ahead and to the side, about 1.41 times distance from
 		// the bike.
-		Vector3 tempV = new Vector3(1,0,1);
-		myTransform.position += currentRotation * tempV * distance;
+		myTransform.position += currentRotation * new Vector3(1,0,1) * distance;
 		myTransform.position = new Vector3(myTransform.position.x,currentHeight,myTransform.position.z);
 
 

@@ -125,10 +125,10 @@ public class TurtorialManager : MonoBehaviour {
 			}
 			currentBt = UICareerMode.instance.btSelectTrack[0];
 			sethighLight2Button(currentBt);
-			UIButton NextBtn =UICareerMode.instance.NextBtn.GetComponent<UIButton>();
+			UIButton nextBtn =UICareerMode.instance.NextBtn.GetComponent<UIButton>();
 			// Raises a second button; currentBt holds only the first one, so the exit lowers this
 			// one by itself.
-			sethighLight2Button(NextBtn);
+			sethighLight2Button(nextBtn);
 			playAnimation(ojHighLight.animation,highLightShareAnim);
 			ojHighLight.gameObject.SetActiveRecursively(false);
 			break;
